@@ -311,7 +311,7 @@ public class MainScriptPartie : MonoBehaviour
 
 		// Only these modes start with bots. The start markers tagged StartTeam2 must number at
 		// least NombreEnnemis, or the loop indexes past the array.
-		if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch
+		if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack
 			|| modeJeu.Type == ModeJeuData.TypePartie.Overkill
 			|| modeJeu.Type == ModeJeuData.TypePartie.SurvivalFlag
 			|| modeJeu.Type == ModeJeuData.TypePartie.QG)
@@ -351,7 +351,7 @@ public class MainScriptPartie : MonoBehaviour
 			// SurvivalShoot, which calls it from its own branch.
 			joueur.nombreVies = 0;
 		}
-		else if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch)
+		else if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack)
 		{
 			joueur.nombreVies = 2;
 		}
@@ -486,7 +486,7 @@ public class MainScriptPartie : MonoBehaviour
 	{
 		if (partieLancee)
 		{
-			if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch
+			if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack
 				|| modeJeu.Type == ModeJeuData.TypePartie.SurvivalShoot
 				|| modeJeu.Type == ModeJeuData.TypePartie.SurvivalFlag)
 			{
@@ -866,7 +866,7 @@ public class MainScriptPartie : MonoBehaviour
 
 				if (teamGagnante == 1)
 				{
-					if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch)
+					if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack)
 					{
 						_palier = "Victoire";
 						styleFond = StyleFondVictoire;
@@ -964,7 +964,7 @@ public class MainScriptPartie : MonoBehaviour
 
 			GUI.BeginGroup(new Rect(Screen.width * 0.28f, Screen.height * 0.006f, _width, _height), string.Empty);
 
-			if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch)
+			if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack)
 			{
 				GUI.Label(new Rect(_width * 0.01f, _height * 0.24f, _width * 0.5f, _height * 0.3f), "Time : " + (Time.fixedTime - startTime).ToString("0.00"), StyleEcritureObjectifs);
 
@@ -1035,7 +1035,7 @@ public class MainScriptPartie : MonoBehaviour
 
 	/// <summary>
 	/// Team is the team of the character that was hit, so the point goes to the other team. In
-	/// DeathMatch a side wins once its hit count reaches the size of the opposing roster, so each
+	/// TimeAttack a side wins once its hit count reaches the size of the opposing roster, so each
 	/// hit is treated as one elimination.
 	/// </summary>
 	public void PersoTouche(string Team, bool parJoueur, bool estJoueur = false)
@@ -1059,7 +1059,7 @@ public class MainScriptPartie : MonoBehaviour
 			nombreFoisJoueurTouche += 1;
 		}
 
-		if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch)
+		if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack)
 		{
 			// Team 1 is checked first, so if both thresholds are reached in the same call, team 1
 			// wins.
@@ -1287,7 +1287,7 @@ public class MainScriptPartie : MonoBehaviour
 
 	private void GainRessourcesPartie(bool gagne)
 	{
-		if (modeJeu.Type == ModeJeuData.TypePartie.DeathMatch)
+		if (modeJeu.Type == ModeJeuData.TypePartie.TimeAttack)
 		{
 			if (gagne)
 			{
@@ -1397,7 +1397,7 @@ public class MainScriptPartie : MonoBehaviour
 
 		// A win, or a partial result in survival modes, unlocks the bar, the map, the mode and the
 		// next character in the chain.
-		if (((modeJeu.Type == ModeJeuData.TypePartie.DeathMatch || modeJeu.Type == ModeJeuData.TypePartie.Overkill) && teamGagnante == 1)
+		if (((modeJeu.Type == ModeJeuData.TypePartie.TimeAttack || modeJeu.Type == ModeJeuData.TypePartie.Overkill) && teamGagnante == 1)
 			|| ((modeJeu.Type == ModeJeuData.TypePartie.SurvivalFlag && nbrFlagCaptures >= 1) || (modeJeu.Type == ModeJeuData.TypePartie.SurvivalShoot && numeroVague >= 1)))
 		{
 			parameters.perso.DebloqueBarman = true;

@@ -6,7 +6,7 @@ using System.Xml;
 /// Shares the current score through a server page that handles Facebook OAuth. The panel is
 /// reopened whenever a step fails.
 /// </summary>
-public class FacebookConnection : MonoBehaviour {
+public class FacebookMain : MonoBehaviour {
 	
 	#region Variables
 	
@@ -184,5 +184,20 @@ public class FacebookConnection : MonoBehaviour {
 	public void Activate()
 	{
 		guiActive = true;
+	}
+	
+	private static FacebookMain Instance;
+	// Instantiates the prefab (with a FacebookMain) on first use, as FlurryMain does.
+	public static FacebookMain GetInstance()
+	{
+		if (Instance == null)
+			Instance = ((Instantiate(Resources.Load("Prefabs/Facebook/FacebookConnect")) as GameObject).GetComponent<FacebookMain>());
+		return Instance;
+	}
+	
+	// The message is unused: the relay builds the post from the score.
+	public void WantToPostMessage(string message = null)
+	{
+		Activate();
 	}
 }
