@@ -78,16 +78,13 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		/// <summary>Folder of the data files (src/Resources); RESOURCES_PATH or found upward from the working folder.</summary>
+		/// <summary>Folder of the data files: RESOURCES_PATH, else the copy of src/Resources beside the program.</summary>
 		public static string Folder
 		{
 			get
 			{
 				var p = Environment.GetEnvironmentVariable("RESOURCES_PATH");
-				if (!string.IsNullOrEmpty(p)) return p;
-				for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent)
-					if (Directory.Exists(Path.Combine(d.FullName, "src", "Resources"))) return Path.Combine(d.FullName, "src", "Resources");
-				return "Resources";
+				return string.IsNullOrEmpty(p) ? Path.Combine(AppContext.BaseDirectory, "Resources") : p;
 			}
 		}
 		public static Object Load(string path) { return Load(path, null); }
