@@ -50,7 +50,7 @@ public class Player
 				break;
 			case "objects":
 				foreach (var g in UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject))
-					if (a.Length < 2 || g.tag == a[1]) output.Add(g.name + " tag=" + g.tag + " at " + g.transform.position);
+					if (a.Length < 2 || g.tag == a[1]) output.Add(g.name + " tag=" + g.tag + " at " + g.transform.position + (g.audio != null && g.audio.isPlaying ? " playing " + g.audio.clip.name : ""));
 				break;
 			case "quit": Application.Quit(); break;
 			default: output.Add("unknown command: " + a[0]); break;

@@ -160,7 +160,7 @@ namespace UnityEngine
 		}
 		static void RunCoroutines()
 		{
-			foreach (var mb in AllBehaviours().Where(m => m.coroutines.Count > 0))
+			foreach (var mb in objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(m => m.coroutines.Count > 0))
 			{
 				foreach (var c in mb.coroutines.ToList())
 					if (!c.done && mb.go.activeInHierarchy && Ready(c.wait)) { c.wait = null; Step(c); }
@@ -214,7 +214,8 @@ namespace UnityEngine
 		{
 			return objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(m => !m.destroyed && m.enabled && m.awoken);
 		}
-		static void ForAll(string msg) { foreach (var mb in AllBehaviours()) if (!mb.destroyed && mb.go.activeInHierarchy) Call(mb, msg); }
+		// As in the engine, a script made during this frame gets no Update before its Start.
+		static void ForAll(string msg) { foreach (var mb in AllBehaviours()) if (mb.started && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, msg); }
 
 		/// <summary>One frame: Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, destroys, scene loads.</summary>
 		public static void Tick()
@@ -226,6 +227,7 @@ namespace UnityEngine
 			foreach (var mb in AllBehaviours().Where(m => !m.started).ToList()) { mb.started = true; Call(mb, "Start"); }
 			ForAll("FixedUpdate");
 			Physics.Step();
+			foreach (Animation a in Object.FindObjectsOfType(typeof(Animation))) if (a.enabled) a.Step();
 			ForAll("Update");
 			RunCoroutines();
 			RunInvokes();
@@ -300,7 +302,7 @@ namespace UnityEngine
 				if (f.IsNotSerialized || f.IsInitOnly) continue;
 				if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
 				var v = f.GetValue(src);
-				if (v is IEnumerable && !(v is string) && !(v is Array) && !(v is IList && v.GetType().IsGenericType)) continue;
+				if (v is IEnumerable && !(v is string) && !(v is Array) && !(v is Object) && !(v is IList && v.GetType().IsGenericType)) continue;
 				f.SetValue(dst, Copy(v, map));
 			}
 		}
