@@ -144,7 +144,7 @@ namespace UnityEngine
 			return Mathf.Lerp(a, b - size, t);
 		}
 		public static float HorizontalSlider(Rect r, float v, float a, float b) { return Slide("Slider", r, v, 0f, a, b, false); }
-		public static float VerticalScrollbar(Rect r, float v, float size, float top, float bottom) { return Slide("Scrollbar", r, v, size, top, bottom, true); }
+		public static float VerticalScrollbar(Rect r, float v, float size, float top, float bottom) { return Mathf.Clamp(Slide("Scrollbar", r, v, size, top, bottom, true), Mathf.Min(top, bottom), Mathf.Max(top, bottom) - size); }	// a scroller keeps its value in range, less the thumb
 
 		public static void BeginGroup(Rect r) { groups.Push(new Vector2(r.x, r.y)); }
 		public static void BeginGroup(Rect r, string t) { BeginGroup(r); }

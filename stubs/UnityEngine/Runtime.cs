@@ -58,7 +58,7 @@ namespace UnityEngine
 		public static void OpenURL(string url)
 		{
 			Debug.Log("OpenURL " + url);
-			if (WWW.Mapped(url)) new WWW(url);
+			if (WWW.Mapped(url)) new WWW(url).Wait(10000);	// the page is loaded before the game goes on (game time is not real time)
 		}
 		public static bool quitRequested;
 		public static void Quit() { Debug.Log("Application.Quit"); quitRequested = true; }
