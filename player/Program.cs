@@ -6,6 +6,9 @@ public static class Program
 	public static int Main(string[] args)
 	{
 		var player = new Player(Console.WriteLine);
+		// --bots-panel: the bot tuning panel (ParamBots.showGUI) is shown.
+		if (Array.IndexOf(args, "--bots-panel") >= 0) Scenes.BotsPanel();
+		args = Array.FindAll(args, a => a != "--bots-panel");
 		player.Start(args.Length > 0 ? args[0] : "_menu");
 		string line;
 		while (!player.Quit && (line = Console.ReadLine()) != null)

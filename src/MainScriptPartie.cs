@@ -406,6 +406,7 @@ public class MainScriptPartie : MonoBehaviour
 			flag3 = GameObject.Find("FlagPosition3");
 
 			objectifActuel = gameData.GetDialogue("Barman", 5).Objectif;
+			elementTuto = 0;
 		}
 
 		numeroManche++;
@@ -414,6 +415,7 @@ public class MainScriptPartie : MonoBehaviour
 		nombreTouchesTeam1 = 0;
 		nombreTouchesTeam2 = 0;
 		nombreFoisJoueurTouche = 0;
+		nombreObjectifsTeam1 = 0;
 		gainReputation = 0;
 		gainArgent = 0;
 		ReinitCouverts();

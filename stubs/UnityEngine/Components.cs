@@ -80,8 +80,9 @@ namespace UnityEngine
 		public bool enabled;
 		public WrapMode wrapMode;
 		public AnimationClip clip;
+		[NonSerialized] internal float fadeAt = -1;
 	}
-	/// <summary>Which clip plays, and for how long (its length in game seconds unless it loops).</summary>
+	/// <summary>Which states play, and how far each has gone (Step advances them once a frame).</summary>
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
@@ -89,7 +90,6 @@ namespace UnityEngine
 		public bool playAutomatically = true;
 		public List<AnimationState> states = new List<AnimationState>();
 		[NonSerialized] string playing;
-		[NonSerialized] float startedAt;
 		public AnimationState this[string n]
 		{
 			get
@@ -101,25 +101,33 @@ namespace UnityEngine
 		}
 		public void AddClip(AnimationClip c, string n) { this[n].clip = c; }
 		public IEnumerator GetEnumerator() { return states.GetEnumerator(); }
-		public bool isPlaying { get { return playing != null && IsPlaying(playing); } }
-		public bool IsPlaying(string n)
-		{
-			if (playing != n) return false;
-			var s = this[n];
-			var mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
-			return mode == WrapMode.Loop || mode == WrapMode.PingPong || mode == WrapMode.ClampForever || Time.time - startedAt < s.length / Mathf.Max(0.01f, Mathf.Abs(s.speed));
-		}
+		public bool isPlaying { get { return states.Any(s => s.enabled); } }
+		public bool IsPlaying(string n) { var s = states.FirstOrDefault(x => x.name == n); return s != null && s.enabled; }
 		public bool Play() { return clip != null && Play(clip.name); }
-		public bool Play(string n) { playing = n; startedAt = Time.time; this[n].enabled = true; return true; }
+		/// <summary>Stops the other states of its layer; a state already playing goes on from where it is, else it starts at 0.</summary>
+		public bool Play(string n) { var s = this[n]; foreach (var o in states) if (o != s && o.layer == s.layer) Halt(o); Begin(s); return true; }
 		public bool Play(string n, PlayMode m) { return Play(n); }
-		public void CrossFade(string n) { if (playing != n || !IsPlaying(n)) Play(n); }
+		/// <summary>As Play, but the others of its layer fade out over 0.3 s: one faded back in meanwhile keeps its time.</summary>
+		public void CrossFade(string n) { var s = this[n]; foreach (var o in states) if (o != s && o.layer == s.layer && o.enabled && o.fadeAt < 0) o.fadeAt = Time.time + 0.3f; Begin(s); }
 		public void CrossFade(string n, float fade) { CrossFade(n); }
 		public void CrossFade(string n, float fade, PlayMode m) { CrossFade(n); }
 		public void Blend(string n) { this[n].enabled = true; }
 		public void Blend(string n, float w) { this[n].weight = w; this[n].enabled = true; }
 		public void Blend(string n, float w, float fade) { Blend(n, w); }
-		public void Stop() { playing = null; }
-		public void Stop(string n) { if (playing == n) playing = null; }
+		public void Stop() { foreach (var s in states) Halt(s); playing = null; }
+		public void Stop(string n) { Halt(this[n]); if (playing == n) playing = null; }
+		void Begin(AnimationState s) { if (!s.enabled) { s.enabled = true; s.time = 0; } s.fadeAt = -1; playing = s.name; }
+		static void Halt(AnimationState s) { s.enabled = false; s.time = 0; s.fadeAt = -1; }
+		/// <summary>One frame: playing states advance by their speed (time is not wrapped); a Once clip stops at its end, a faded one when its fade is over.</summary>
+		internal void Step()
+		{
+			foreach (var s in states.Where(s => s.enabled))
+			{
+				s.time += Time.deltaTime * s.speed;
+				var mode = s.wrapMode == WrapMode.Default ? wrapMode : s.wrapMode;
+				if ((s.fadeAt >= 0 && Time.time >= s.fadeAt) || ((mode == WrapMode.Once || mode == WrapMode.Default) && s.time >= s.length)) Halt(s);
+			}
+		}
 		public string Playing { get { return playing; } }
 	}
 

@@ -56,7 +56,16 @@ namespace UnityEngine
 			Physics.Touch(this);
 			return CollisionFlags.None;
 		}
-		public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
+		/// <summary>Moves, then falls (at most gravity's speed) onto the first solid collider under the body's centre.</summary>
+		public bool SimpleMove(Vector3 speed)
+		{
+			Move(speed * Time.deltaTime);
+			var b = bounds;
+			float sol = Physics.RaycastAll(new Ray(b.center, Vector3.down)).Where(h => h.distance > 0 && !h.collider.isTrigger && h.transform.root != transform.root).Select(h => h.point.y).DefaultIfEmpty(float.MinValue).Max();
+			float chute = Mathf.Min(b.min.y - sol, -Physics.gravity.y * Time.deltaTime);
+			if (chute > 0) transform.position += Vector3.down * chute;
+			return chute <= 0;
+		}
 	}
 	public enum ForceMode { Force, Impulse, VelocityChange, Acceleration }
 	public class Rigidbody : Component
