@@ -6,30 +6,12 @@ using Xunit;
 /// <summary>The match jobs (issue 5, 1..8) through the player's scenes, with the taps and drags a user would make.</summary>
 public class MatchTests
 {
-	/// <summary>A save whose player has the fame the barman asks for.</summary>
-	const string Save10 = "<Savegame><Joueur Nom=\"Joueur\" Reputation=\"10\" Argent=\"0\" TutoBarman=\"False\" TutoField=\"False\" Langue=\"en\" NbrPartie=\"0\" NbrGagnees=\"0\" EnnemisElminies=\"0\" NbrSorties=\"0\" MeilleurTemps=\"0\" TempsTotal=\"0\" NbrBilles=\"0\"></Joueur>"
-		+ "<Options Sensibility=\"0.75\" Son=\"True\" Music=\"True\" ></Options><Personnages><Personnage Nom=\"David\" Utilise=\"False\" Debloque=\"True\" DebloqueBarman=\"True\" Reputation=\"0\" NbrPartie=\"0\" NbrGagnees=\"0\" EnnemisElminies=\"0\" NbrSorties=\"0\" MeilleurTemps=\"0\" TempsTotal=\"0\" NbrBilles=\"0\"></Personnage></Personnages>"
-		+ "<Armes><Arme Nom=\"Rookie\" Utilisee=\"False\" Debloquee=\"True\" Equipe=\"True\"></Arme></Armes><Billes><Bille Nom=\"Abyss\" Utilisee=\"False\" Debloquee=\"True\" Equipe=\"True\" Quantite=\"500\"></Bille></Billes>"
-		+ "<Maps><Map Nom=\"CSFieldSmall\" Utilisee=\"False\" Debloquee=\"True\"></Map></Maps><Modes><Mode Nom=\"TimeAttack\" Utilisee=\"False\" Debloquee=\"True\"></Mode></Modes><ListeHF></ListeHF><Marchages></Marchages></Savegame>";
-
-	/// <summary>The menu's main view, with that save.</summary>
-	static Host Menu(string save = null)
-	{
-		var host = new Host();
-		if (save != null) File.WriteAllText(Path.Combine(host.Folder, "save"), save);
-		host.Player.Start("_menu");
-		host.Wait(2.5f);
-		host.Player.Tap(500, 300);
-		host.Wait(0.5f);
-		return host;
-	}
-	static void Go(Host host, string what) { host.Press(what); host.Wait(3); }
 	/// <summary>David's mission from the menu: the field, David's card, Start; waits for the countdown when asked.</summary>
 	static Host Mission(bool countdown = true)
 	{
-		var host = Menu();
-		Go(host, "Field");
-		Go(host, "David");
+		var host = Host.Menu();
+		host.Go("Field");
+		host.Go("David");
 		host.Press("Start");
 		Hasard();
 		if (countdown) host.Wait(4.5f);
@@ -38,7 +20,7 @@ public class MatchTests
 	/// <summary>A match started as the barman's picker starts one (a test match).</summary>
 	static Host Match(string map, ModeJeuData.TypePartie type)
 	{
-		var host = Menu();
+		var host = Host.Menu();
 		var p = ParamBots.GetInstance();
 		p.type = type;
 		p.perso = GameData.GetInstance().GetPersoSaveByName("David");
@@ -204,7 +186,7 @@ public class MatchTests
 			Assert.True(host.Shows("Goals : 0") && host.Shows("Money earned : 0"));
 			Assert.Contains("Argent=\"130\"", host.Save());
 			Assert.Contains("NbrPartie=\"2\" NbrGagnees=\"1\"", host.Save());
-			Go(host, "Menu");
+			host.Go("Menu");
 			Assert.Equal("_menu", Application.loadedLevelName);
 		}
 	}
@@ -223,7 +205,7 @@ public class MatchTests
 			Assert.False(bot.Dead);
 			host.Wait(58);
 			Assert.True(host.Shows("palier") && host.Shows("Well done") && host.Shows("Money earned : 0"));
-			Go(host, "Menu");
+			host.Go("Menu");
 			Assert.Equal("_menu_Pakistan", Application.loadedLevelName);
 		}
 	}
@@ -331,7 +313,7 @@ public class MatchTests
 			Assert.True(!Partie.partieLancee && Time.timeScale == 1 && Text(461, 230) == "3");
 			host.Wait(4);
 			host.Player.Tap(30, 30);
-			Go(host, "MenuInGame_Main_off");
+			host.Go("MenuInGame_Main_off");
 			Assert.Equal("_menu", Application.loadedLevelName);
 		}
 		using (var host = Mission())
@@ -345,9 +327,9 @@ public class MatchTests
 	/// <summary>The barman's Practice, through its first dialogue and the look step (a drag each way).</summary>
 	static Host Tutoriel()
 	{
-		var host = Menu(Save10);
-		Go(host, "Eddy");
-		Go(host, "Practice");
+		var host = Host.Menu(Host.Sauvegarde(10, 0));
+		host.Go("Eddy");
+		host.Go("Practice");
 		Assert.Equal("MapTuto", Application.loadedLevelName);
 		Assert.True(host.Shows("Hi! Let me show you the basics of paintball.") && host.Shows("Tap to continue"));
 		Assert.False(host.Shows("btn_tir") || host.Shows("sprint") || Joueur.showJoystick);

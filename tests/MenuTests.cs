@@ -6,33 +6,6 @@ using Xunit;
 /// <summary>The menu jobs (issue 4, 1..9) through the player's scenes, pressing what a user would press.</summary>
 public class MenuTests
 {
-	/// <summary>A save in the form GameData.SauvegarderXML writes: David and the characters given unlocked.</summary>
-	static string Sauvegarde(int reputation, int argent, params string[] persos)
-	{
-		string p = "";
-		foreach (var n in persos.Concat(new[] { "David" }))
-			p += "<Personnage Nom=\"" + n + "\" Utilise=\"False\" Debloque=\"True\" DebloqueBarman=\"True\" Reputation=\"0\" NbrPartie=\"0\" NbrGagnees=\"0\" EnnemisElminies=\"0\" NbrSorties=\"0\" MeilleurTemps=\"0\" TempsTotal=\"0\" NbrBilles=\"0\"></Personnage>";
-		return "<Savegame><Joueur Nom=\"Joueur\" Reputation=\"" + reputation + "\" Argent=\"" + argent + "\" TutoBarman=\"False\" TutoField=\"False\" Langue=\"en\" NbrPartie=\"0\" NbrGagnees=\"0\" EnnemisElminies=\"0\" NbrSorties=\"0\" MeilleurTemps=\"0\" TempsTotal=\"0\" NbrBilles=\"0\"></Joueur>"
-			+ "<Options Sensibility=\"0.75\" Son=\"True\" Music=\"True\" ></Options><Personnages>" + p + "</Personnages>"
-			+ "<Armes><Arme Nom=\"Rookie\" Utilisee=\"False\" Debloquee=\"True\" Equipe=\"True\"></Arme></Armes>"
-			+ "<Billes><Bille Nom=\"Abyss\" Utilisee=\"False\" Debloquee=\"True\" Equipe=\"True\" Quantite=\"500\"></Bille></Billes>"
-			+ "<Maps><Map Nom=\"CSFieldSmall\" Utilisee=\"False\" Debloquee=\"True\"></Map></Maps><Modes><Mode Nom=\"TimeAttack\" Utilisee=\"False\" Debloquee=\"True\"></Mode></Modes>"
-			+ "<ListeHF></ListeHF><Marchages></Marchages></Savegame>";
-	}
-
-	/// <summary>A player on "_menu" with that save (none: a first start), past the splash and the title.</summary>
-	static Host Main(string save = null)
-	{
-		var host = new Host();
-		if (save != null) File.WriteAllText(Path.Combine(host.Folder, "save"), save);
-		host.Player.Start("_menu");
-		host.Wait(2);
-		host.Player.Tap(500, 300);
-		host.Wait(0.5f);
-		return host;
-	}
-	/// <summary>Presses and lets the camera travel.</summary>
-	static void Go(Host host, string what) { host.Press(what); host.Wait(3); }
 	/// <summary>The text drawn right after a label (the resource panel's values).</summary>
 	static string Value(string label) { return GUI.Drawn.SkipWhile(e => e.text != label).ElementAt(1).text; }
 	/// <summary>Taps the n-th element drawn with that background (the picker's arrows have no text).</summary>
@@ -59,7 +32,7 @@ public class MenuTests
 	[Fact]
 	public void TappingTheTitleShowsTheMainViewItsBillboardsAndTheBottomStrip()
 	{
-		using (var host = Main())
+		using (var host = Host.Menu())
 		{
 			foreach (var s in new[] { "Field", "Eddy", "Roger", "Marchage", "btn_sponsors", "btn_facebook", "btn_credits", "btn_pause" }) Assert.True(host.Shows(s), s);
 			Assert.False(host.Shows("Juan"));
@@ -70,24 +43,24 @@ public class MenuTests
 	[Fact]
 	public void BillboardsLeadToTheFieldAndTheCharacterCards()
 	{
-		using (var host = Main(Sauvegarde(0, 0, "Marco", "Ben")))
+		using (var host = Host.Menu(Host.Sauvegarde(0, 0, "Marco", "Ben")))
 		{
-			Go(host, "Roger");
+			host.Go("Roger");
 			Assert.True(host.Shows("Roger") && host.Shows("CSFieldBig") && host.Shows("Decline"));
 			Assert.False(host.Shows("Start"));
 			host.Press("FlecheRetour");
 			host.Wait(2);
-			Go(host, "Field");
+			host.Go("Field");
 			foreach (var s in new[] { "Pit", "David", "Marco", "Ben" }) Assert.True(host.Shows(s), s);
-			Go(host, "Ben");
+			host.Go("Ben");
 			Assert.True(host.Shows("Bring back the flags without being hit.") && host.Shows("Games played") && host.Shows("Wins"));
 			host.Press("Decline");
 			host.Wait(2);
-			Go(host, "Marco");
+			host.Go("Marco");
 			Assert.True(host.Shows("Arach"));
 			host.Press("FlecheRetour");
 			host.Wait(2);
-			Go(host, "David");
+			host.Go("David");
 			host.Press("Start");
 			host.Wait(0.5f);
 			Assert.Equal("CSFieldSmall", Application.loadedLevelName);
@@ -99,14 +72,14 @@ public class MenuTests
 	[Fact]
 	public void JuanOpensThePakistanFieldWhoseBackReloadsTheMenu()
 	{
-		using (var host = Main(Sauvegarde(0, 0, "Juan", "Tony")))
+		using (var host = Host.Menu(Host.Sauvegarde(0, 0, "Juan", "Tony")))
 		{
-			Go(host, "Juan");
+			host.Go("Juan");
 			host.Press("Enter");
 			host.Wait(2);
 			Assert.Equal("_menu_Pakistan", Application.loadedLevelName);
 			Assert.True(host.Shows("Tony") && !host.Shows("Brad"));
-			Go(host, "Tony");
+			host.Go("Tony");
 			Assert.True(host.Shows("PakistanJardin") && host.Shows("Start"));
 			host.Press("FlecheRetour");
 			host.Wait(2);
@@ -119,10 +92,10 @@ public class MenuTests
 	[Fact]
 	public void PitCrewBuysAndEquipsWeaponsAndBallsAndSavesOnLeaving()
 	{
-		using (var host = Main(Sauvegarde(10, 200)))
+		using (var host = Host.Menu(Host.Sauvegarde(10, 200)))
 		{
-			Go(host, "Field");
-			Go(host, "Pit");
+			host.Go("Field");
+			host.Go("Pit");
 			Assert.True(host.Shows("Welcome to the pit") && host.Shows("Not enough fame"));
 			host.Press("Flash");
 			Assert.True(host.Shows("Buy Flash \n for 100 $ ?"));
@@ -155,14 +128,14 @@ public class MenuTests
 	[Fact]
 	public void BarmanIsLockedUntilFameThenPicksModeMapAndOpponentOrPractice()
 	{
-		using (var host = Main())
+		using (var host = Host.Menu())
 		{
-			Go(host, "Eddy");
+			host.Go("Eddy");
 			Assert.True(host.Shows("10") && !host.Shows("Enter") && !host.Shows("Practice"));
 		}
-		using (var host = Main(Sauvegarde(10, 0)))
+		using (var host = Host.Menu(Host.Sauvegarde(10, 0)))
 		{
-			Go(host, "Eddy");
+			host.Go("Eddy");
 			host.Press("Enter");
 			Assert.True(host.Shows("Make your choice") && host.Shows("TimeAttack") && host.Shows("CSFieldSmall") && host.Shows("David"));
 			for (int i = 0; i < 3; i++) PressNth(host, "TXT_fleche_droite", i);
@@ -177,9 +150,9 @@ public class MenuTests
 			Assert.Equal("CSFieldSmall", Application.loadedLevelName);
 			Assert.Equal(ModeJeuData.TypePartie.TimeAttack, ParamBots.GetInstance().type);
 		}
-		using (var host = Main(Sauvegarde(10, 0)))
+		using (var host = Host.Menu(Host.Sauvegarde(10, 0)))
 		{
-			Go(host, "Eddy");
+			host.Go("Eddy");
 			host.Press("Practice");
 			host.Wait(0.5f);
 			Assert.Equal("MapTuto", Application.loadedLevelName);
@@ -190,7 +163,7 @@ public class MenuTests
 	[Fact]
 	public void OptionsChangeSensitivityLanguageAndMusicAndBackSaves()
 	{
-		using (var host = Main())
+		using (var host = Host.Menu())
 		{
 			host.Press("btn_pause");
 			Assert.True(host.Shows("Sensitivity : 0.75"));
@@ -213,10 +186,10 @@ public class MenuTests
 	[Fact]
 	public void ProfileIsAsLeftAfterARestartAndADamagedSaveFallsBackToDefaults()
 	{
-		using (var host = Main(Sauvegarde(10, 200)))
+		using (var host = Host.Menu(Host.Sauvegarde(10, 200)))
 		{
-			Go(host, "Field");
-			Go(host, "Pit");
+			host.Go("Field");
+			host.Go("Pit");
 			host.Press("Flash");
 			host.Press("Yes");
 			host.Press("Flash");
@@ -246,7 +219,7 @@ public class MenuTests
 	[Fact]
 	public void BottomStripOpensSponsorsFacebookAndCreditsAndEscapeQuits()
 	{
-		using (var host = Main())
+		using (var host = Host.Menu())
 		{
 			host.Press("btn_facebook");
 			Assert.True(host.Shows("Share") && host.Shows("Cancel"));
@@ -267,7 +240,7 @@ public class MenuTests
 			host.Wait(1);
 			Assert.Equal("_Credits", Application.loadedLevelName);
 		}
-		using (var host = Main())
+		using (var host = Host.Menu())
 		{
 			host.Player.Do("key Escape");
 			Assert.True(host.Player.Quit);

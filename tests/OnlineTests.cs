@@ -109,20 +109,16 @@ public class OnlineTests
 	[Fact]
 	public void ShareAWonMatchSignsInThroughTheRelayAndPosts()
 	{
-		using (var host = new Host())
+		using (var host = Host.Menu())
 		using (var serveur = new Serveur(host.Folder, "--name Lucie"))
 		{
 			var hotes = Environment.GetEnvironmentVariable("WWW_HOSTS");
-			host.Player.Start("_menu");
-			host.Wait(2.5f);
-			host.Player.Tap(500, 300);
-			host.Wait(0.5f);
 			host.Press("btn_facebook");			// the menu's button opens the panel
 			Assert.True(host.Shows("Share") && host.Shows("Cancel"), host.Screen());
 			host.Press("Cancel");
 			Assert.False(host.Shows("Share"));
 
-			foreach (var b in new[] { "Field", "David", "Start" }) { host.Press(b); host.Wait(3); }
+			foreach (var b in new[] { "Field", "David", "Start" }) host.Go(b);
 			host.Wait(1.5f);
 			Assert.True(host.Logged("Flurry logEvent Play_CSFieldSmall"));
 			var partie = GameObject.Find("MainObject").GetComponent<MainScriptPartie>();
