@@ -67,7 +67,17 @@ public class FacebookMain : MonoBehaviour {
 			{
 				// Score is captured at click time. PostMessage reads index 0 as enemies, 1 as
 				// reputation and 2 as time.
-				score = GameObject.Find("MainObject").GetComponent<MainScriptPartie>().GetScore();
+				GameObject partie = GameObject.Find("MainObject");
+				if (partie != null)
+					score = partie.GetComponent<MainScriptPartie>().GetScore();
+				else
+				{
+					// No match running (the menu's button): the saved profile's totals, the time
+					// written as the match writes it.
+					JoueurData joueur = GameData.GetInstance().joueur;
+					int min = (int)(joueur.TempsTotal / 60);
+					score = new string[3] { joueur.EnnemisElminies.ToString(), joueur.Reputation.ToString(), min + "'" + (int)(joueur.TempsTotal - (min * 60)) + "''" };
+				}
 				nomNiveau = Application.loadedLevelName;
 				// With a code already saved, validation is tried first. A failure there clears the
 				// code and reopens the panel.

@@ -109,7 +109,7 @@ public class OnlineTests
 	[Fact]
 	public void ShareAWonMatchSignsInThroughTheRelayAndPosts()
 	{
-		using (var host = Host.Menu())
+		using (var host = Host.Menu(Host.Sauvegarde(20, 0)))
 		using (var serveur = new Serveur(host.Folder, "--name Lucie"))
 		{
 			var hotes = Environment.GetEnvironmentVariable("WWW_HOSTS");
@@ -150,6 +150,16 @@ public class OnlineTests
 			Assert.True(serveur.Printed("signed in: device=" + SystemInfo.deviceUniqueIdentifier + " name=Lucie"));
 			Assert.True(serveur.Printed("post 1: joueur=Lucie idUser=1 niveau=CSFieldSmall enemies=3 reputation=13 time=0'"), string.Join("\n", serveur.Sortie));
 			Assert.False(host.Shows("Share"));
+
+			// From the menu, with no match running, Share posts the saved profile's totals (20 fame from the save, 13 won).
+			host.Go("Menu");
+			host.Player.Tap(500, 300);			// the title
+			host.Wait(0.5f);
+			host.Press("btn_facebook");
+			host.Press("Share");
+			host.Wait(1);
+			Assert.True(serveur.Printed("post 2: joueur=Lucie idUser=1 niveau=_menu enemies=3 reputation=33 time=0'"), string.Join("\n", serveur.Sortie));
+			Assert.False(host.Logged("exception"));
 		}
 	}
 }
