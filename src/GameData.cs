@@ -283,8 +283,6 @@ public class GameData : MonoBehaviour {
 				}
 				
 				yield return XMLSauvegarde;
-				// A partly parsed save can leave entries in the lists before LoadDefault appends
-				// the defaults, so a failed parse may end with mixed entries.
 				try{
 					ParseXMLSauvegarde();
 				}catch(Exception e) {
@@ -404,6 +402,15 @@ public class GameData : MonoBehaviour {
 
 	public void LoadDefault(){
 		Debug.Log("Load defaut");
+		
+		// The defaults replace whatever a partly parsed save or an earlier call left.
+		personnages.Clear();
+		armes.Clear();
+		billes.Clear();
+		modes.Clear();
+		maps.Clear();
+		hautFaitsRealises.Clear();
+		newMarchage.Clear();
 
 		// Any stored language other than "fr", including none, becomes "en", so only these two
 		// dialogue files need to exist.

@@ -213,6 +213,19 @@ public class MenuTests
 			Assert.True(host.Logged("Load defaut"));
 			Assert.Equal("0", Value("Money : "));
 			Assert.Equal("Rookie", GameData.GetInstance().GetEquippedArme().Nom);
+
+			// A save that fails part way (an Arme without Equipe) gives the defaults only, each once, as a first start does.
+			File.WriteAllText(Path.Combine(host.Folder, "save"), Host.Sauvegarde(10, 0, "Juan").Replace(" Equipe=\"True\"></Arme>", "></Arme>"));
+			new Player().Start("_menu");
+			host.Wait(2.5f);
+			host.Player.Tap(500, 300);
+			host.Wait(0.5f);
+			Assert.Equal("0", Value("Fame : "));
+			Assert.False(host.Shows("Juan"));
+			host.Press("btn_pause");
+			host.Press("FlecheRetour");
+			foreach (var nom in new[] { "Rookie", "Abyss", "David", "CSFieldSmall", "TimeAttack" })
+				Assert.Single(host.Save().Split("Nom=\"" + nom + "\"").Skip(1));
 		}
 	}
 
