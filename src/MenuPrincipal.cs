@@ -1074,9 +1074,8 @@ public class MenuPrincipal : MonoBehaviour {
 			
 			if(GUI.Button(new Rect(Screen.height*0.37f, Screen.height*0.8958f, Screen.height*0.067f*4, Screen.height*0.067f), gameData.textesInterfaces["Refuser"].ToString(), btnVide))
 			{
-				// The menu is set to Field before the check, so the test below is always false and
-				// the camera always returns to "Field".
-				actualMenu = Menus.Field;
+				// Roger's card is on the main view; the other characters are on the field.
+				actualMenu = (menuType == Menus.Roger) ? Menus.Principal : Menus.Field;
 				if(actualMenu == Menus.Principal)
 					ScriptCam.DeplacerVers("StartPosition", false);
 				else

@@ -48,6 +48,10 @@ public class MenuTests
 			host.Go("Roger");
 			Assert.True(host.Shows("Roger") && host.Shows("CSFieldBig") && host.Shows("Decline"));
 			Assert.False(host.Shows("Start"));
+			host.Press("Decline");					// back to the main view
+			host.Wait(2);
+			Assert.True(host.Shows("Eddy") && !host.Shows("Pit"), host.Screen());
+			host.Go("Roger");
 			host.Press("FlecheRetour");
 			host.Wait(2);
 			host.Go("Field");
