@@ -23,7 +23,7 @@ public class Chargement : MonoBehaviour
 	public string nomImage;
 	public string sceneTemp;
 	public int parametre=1;
-	void Start()
+	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);
 		styleChargement = new GUIStyle();

@@ -76,6 +76,9 @@ public class OnlineTests
 				Attendre(host, () => Application.loadedLevelName == "MarchageVillage");
 				host.Wait(0.5f);
 				Assert.NotNull(GameObject.Find("PersoMarchage"));
+				host.Press("PauseMenu");				// the first Charger, on a loader it creates
+				host.Wait(1);
+				Assert.Equal("_menuScenes", Application.loadedLevelName);
 
 				serveur.Stop();
 				host.Player.Start("OnlineLevels");
