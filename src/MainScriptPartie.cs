@@ -389,6 +389,18 @@ public class MainScriptPartie : MonoBehaviour
 		}
 		else if (modeJeu.Type == ModeJeuData.TypePartie.Tutorial)
 		{
+			// A restart removes the earlier round's dialogue box and the flag its step had put up
+			// (steps 2 to 4 show flags 1 to 3), and the look is asked for again.
+			if (dataDialogue != null)
+			{
+				Destroy(dataDialogue.gameObject);
+			}
+			if (elementTuto >= 2 && elementTuto <= 4)
+			{
+				Destroy(new GameObject[] { flag1, flag2, flag3 }[elementTuto - 2]);
+			}
+			lookLeft = lookRight = lookUp = lookDown = false;
+
 			GameObject DialogueGo = Instantiate(Resources.Load("Prefabs/Dialogue")) as GameObject;
 			dataDialogue = DialogueGo.GetComponent<Dialogue>();
 			dataDialogue.Init("Barman", 4, true, 5, false);

@@ -324,6 +324,15 @@ public class MatchTests
 		}
 	}
 
+	/// <summary>Closes the barman's first lines and looks left, right, up and down.</summary>
+	static void Regarder(Host host)
+	{
+		host.Player.Tap(512, 720);
+		host.Player.Tap(512, 720);
+		foreach (var d in new[] { "600 300", "400 300", "500 200", "500 400" }) host.Player.Do("drag 500 300 " + d + " 0.5");
+		host.Wait(1.5f);
+	}
+
 	/// <summary>The barman's Practice, through its first dialogue and the look step (a drag each way).</summary>
 	static Host Tutoriel()
 	{
@@ -333,10 +342,7 @@ public class MatchTests
 		Assert.Equal("MapTuto", Application.loadedLevelName);
 		Assert.True(host.Shows("Hi! Let me show you the basics of paintball.") && host.Shows("Tap to continue"));
 		Assert.False(host.Shows("btn_tir") || host.Shows("sprint") || Joueur.showJoystick);
-		host.Player.Tap(512, 720);
-		host.Player.Tap(512, 720);
-		foreach (var d in new[] { "600 300", "400 300", "500 200", "500 400" }) host.Player.Do("drag 500 300 " + d + " 0.5");
-		host.Wait(1.5f);
+		Regarder(host);
 		Assert.True(Joueur.showJoystick && host.Shows("Reach the barman."));
 		return host;
 	}
@@ -411,16 +417,23 @@ public class MatchTests
 		}
 	}
 
-	/// <summary>F2: Restart gave the new player hidden controls while the step count went on, so it could never move again.</summary>
+	/// <summary>F2: Restart gave the new player hidden controls while the step count went on; the old dialogue box, flag and look flags stayed.</summary>
 	[Fact]
 	public void TutorialRestartedFromThePauseMenuCanStillBeFinished()
 	{
 		using (var host = Tutoriel())
 		{
 			host.Player.Tap(512, 720);
+			Walk(host, 2);
+			host.Wait(1.5f);
+			Assert.True(host.Shows("Reach the flag.") && Object.FindObjectsOfType(typeof(BillboardFlag)).Length == 1);
 			host.Player.Tap(30, 30);
 			host.Press("MenuInGame_restart_off");
 			host.Wait(1.5f);
+			Assert.True(host.Shows("Look left, right, up and down.") && !Joueur.showJoystick, host.Screen());
+			Assert.Single(GUI.Drawn.Where(e => e.background == "sous_titre"));
+			Assert.Empty(Object.FindObjectsOfType(typeof(BillboardFlag)));
+			Regarder(host);
 			Assert.True(Joueur.showJoystick && host.Shows("Reach the barman."));
 			host.Player.Tap(512, 720);
 			host.Player.Tap(512, 720);
