@@ -101,6 +101,10 @@ public class MenuTests
 			host.Go("Field");
 			host.Go("Pit");
 			Assert.True(host.Shows("Welcome to the pit") && host.Shows("Not enough fame"));
+			float neon = GUI.Drawn.First(e => e.background == "Neon").rect.x;
+			host.Player.Do("drag 420 400 900 400 0.3");		// a swipe from a card only scrolls the cards
+			host.Wait(1);
+			Assert.True(GUI.Drawn.First(e => e.background == "Neon").rect.x < neon - 200 && !host.Shows("Yes"), host.Screen());
 			host.Press("Flash");
 			Assert.True(host.Shows("Buy Flash \n for 100 $ ?"));
 			host.Press("Yes");

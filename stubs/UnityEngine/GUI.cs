@@ -66,10 +66,10 @@ namespace UnityEngine
 		static Stack<Vector2> groups = new Stack<Vector2>();
 		static MonoBehaviour owner;
 		static int ordinal;
-		static GUIElement target, sliding;
+		static GUIElement target, pressed, sliding;
 		static bool consumed;
 
-		internal static void Reset() { Drawn = new List<GUIElement>(); drawing.Clear(); target = sliding = null; depth = 0; matrix = Matrix4x4.identity; color = Color.white; }
+		internal static void Reset() { Drawn = new List<GUIElement>(); drawing.Clear(); target = pressed = sliding = null; depth = 0; matrix = Matrix4x4.identity; color = Color.white; }
 		internal static void BeginFrame() { drawing = new List<GUIElement>(); consumed = false; }
 		internal static void Run(MonoBehaviour mb, Action onGUI)
 		{
@@ -87,7 +87,7 @@ namespace UnityEngine
 			if (sliding != null && !Input.GetMouseButton(0)) sliding = null;
 			if (Input.tapBegan == null) { target = null; return; }
 			var p = Input.tapBegan.Value;
-			target = drawing.Where(e => e.ordinal >= 0 && e.rect.Contains(p)).OrderBy(e => e.depth).ThenByDescending(e => e.index).FirstOrDefault();
+			target = pressed = drawing.Where(e => e.ordinal >= 0 && e.rect.Contains(p)).OrderBy(e => e.depth).ThenByDescending(e => e.index).FirstOrDefault();
 		}
 
 		static GUIElement Record(string kind, Rect r, string text, GUIStyle style, Texture image, bool clickable)
@@ -108,6 +108,13 @@ namespace UnityEngine
 			consumed = true; target = null;
 			return true;
 		}
+		/// <summary>As in the engine, a button is pressed when a touch that began on it ends on it.</summary>
+		static bool Released(GUIElement e)
+		{
+			if (pressed == null || Input.tapEnded == null || consumed || pressed.owner != e.owner || pressed.ordinal != e.ordinal || !e.rect.Contains(Input.tapEnded.Value)) return false;
+			consumed = true; pressed = null;
+			return true;
+		}
 
 		static string T(GUIContent c) { return c == null ? "" : c.text; }
 		static Texture I(GUIContent c) { return c == null ? null : c.image; }
@@ -124,12 +131,12 @@ namespace UnityEngine
 		public static void DrawTexture(Rect r, Texture i) { Record("Texture", r, "", null, i, false); }
 		public static void DrawTexture(Rect r, Texture i, ScaleMode m) { Record("Texture", r, "", null, i, false); }
 		public static void DrawTexture(Rect r, Texture i, ScaleMode m, bool alpha) { Record("Texture", r, "", null, i, false); }
-		public static bool Button(Rect r, string t) { return Hit(Record("Button", r, t, null, null, true)); }
-		public static bool Button(Rect r, string t, GUIStyle s) { return Hit(Record("Button", r, t, s, null, true)); }
-		public static bool Button(Rect r, Texture i) { return Hit(Record("Button", r, "", null, i, true)); }
-		public static bool Button(Rect r, Texture i, GUIStyle s) { return Hit(Record("Button", r, "", s, i, true)); }
-		public static bool Button(Rect r, GUIContent c) { return Hit(Record("Button", r, T(c), null, I(c), true)); }
-		public static bool Button(Rect r, GUIContent c, GUIStyle s) { return Hit(Record("Button", r, T(c), s, I(c), true)); }
+		public static bool Button(Rect r, string t) { return Released(Record("Button", r, t, null, null, true)); }
+		public static bool Button(Rect r, string t, GUIStyle s) { return Released(Record("Button", r, t, s, null, true)); }
+		public static bool Button(Rect r, Texture i) { return Released(Record("Button", r, "", null, i, true)); }
+		public static bool Button(Rect r, Texture i, GUIStyle s) { return Released(Record("Button", r, "", s, i, true)); }
+		public static bool Button(Rect r, GUIContent c) { return Released(Record("Button", r, T(c), null, I(c), true)); }
+		public static bool Button(Rect r, GUIContent c, GUIStyle s) { return Released(Record("Button", r, T(c), s, I(c), true)); }
 		public static string TextField(Rect r, string t) { return TextField(r, t, null); }
 		public static string TextField(Rect r, string t, GUIStyle s) { Record("TextField", r, t, s, null, false); return t; }
 

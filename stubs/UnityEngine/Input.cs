@@ -34,8 +34,8 @@ namespace UnityEngine
 		static Dictionary<string, float> axes = new Dictionary<string, float>();
 		static bool mouseHeld, mouseDown, mouseUp;
 		static Touch[] current = new Touch[0];
-		/// <summary>The GUI point (y down) of a touch that began this frame, for the GUI's button delivery.</summary>
-		internal static Vector2? tapBegan;
+		/// <summary>The GUI points (y down) of a touch that began, and of one that ended, this frame, for the GUI's button delivery.</summary>
+		internal static Vector2? tapBegan, tapEnded;
 		public static Vector3 mousePosition { get; private set; }
 		public static Gyroscope gyro { get; private set; }
 		public static Touch[] touches { get { return current; } }
@@ -45,7 +45,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			gestures.Clear(); keys.Clear(); held.Clear(); downKeys.Clear(); upKeys.Clear(); axes.Clear(); current = new Touch[0];
-			mouseHeld = mouseDown = mouseUp = false; tapBegan = null; gyro = new Gyroscope(); mousePosition = Vector3.zero;
+			mouseHeld = mouseDown = mouseUp = false; tapBegan = tapEnded = null; gyro = new Gyroscope(); mousePosition = Vector3.zero;
 		}
 
 		/// <summary>A touch at a GUI point (y down) that begins next frame and ends the frame after.</summary>
@@ -72,14 +72,14 @@ namespace UnityEngine
 
 			var list = new List<Touch>();
 			bool wasHeld = mouseHeld;
-			mouseHeld = false; tapBegan = null;
+			mouseHeld = false; tapBegan = tapEnded = null;
 			foreach (var g in gestures.ToList())
 			{
 				int f = g.frame++;
 				var t = new Touch { fingerId = g.finger, deltaTime = Engine.FrameTime, tapCount = 1 };
 				if (f == 0) { t.position = g.path[0]; t.phase = TouchPhase.Began; tapBegan = new Vector2(t.position.x, Screen.height - t.position.y); }
 				else if (f < g.path.Count) { t.position = g.path[f]; t.deltaPosition = g.path[f] - g.path[f - 1]; t.phase = t.deltaPosition == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved; }
-				else { t.position = g.path[g.path.Count - 1]; t.phase = TouchPhase.Ended; gestures.Remove(g); }
+				else { t.position = g.path[g.path.Count - 1]; t.phase = TouchPhase.Ended; gestures.Remove(g); tapEnded = new Vector2(t.position.x, Screen.height - t.position.y); }
 				list.Add(t);
 				if (g.finger == list.Min(x => x.fingerId)) mousePosition = t.position;
 				if (t.phase != TouchPhase.Ended && g.finger == 0) mouseHeld = true;
