@@ -397,6 +397,7 @@ public class MatchTests
 			host.Player.Start("_menu");
 			host.Wait(3);
 			Assert.True(host.Shows("Precision : 0.2") && host.Shows("Aleatoire"));
+			Assert.False(host.Logged("exception"));			// its OnGUI waits for its Start
 			foreach (var p in new[] { "834 30", "330 90", "150 310", "730 90", "730 130" }) host.Player.Do("tap " + p);
 			Assert.True(host.Shows("Precision : 0.25") && host.Shows("Agressif") && host.Shows("Defensif") && host.Shows("Sortie : 21"));
 			host.Press("Valider");

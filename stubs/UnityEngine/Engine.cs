@@ -214,7 +214,7 @@ namespace UnityEngine
 		{
 			return objects.ToList().Where(g => !g.destroyed && g.activeInHierarchy).SelectMany(g => g.components.OfType<MonoBehaviour>().ToList()).Where(m => !m.destroyed && m.enabled && m.awoken);
 		}
-		// As in the engine, a script made during this frame gets no Update before its Start.
+		// As in the engine, a script made during this frame gets no Update or OnGUI before its Start.
 		static void ForAll(string msg) { foreach (var mb in AllBehaviours()) if (mb.started && !mb.destroyed && mb.go.activeInHierarchy) Call(mb, msg); }
 
 		/// <summary>One frame: Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, destroys, scene loads.</summary>
@@ -233,7 +233,7 @@ namespace UnityEngine
 			RunInvokes();
 			ForAll("LateUpdate");
 			GUI.BeginFrame();
-			foreach (var mb in AllBehaviours().Where(m => FindMethod(m.GetType(), "OnGUI") != null).ToList()) GUI.Run(mb, () => Call(mb, "OnGUI"));
+			foreach (var mb in AllBehaviours().Where(m => m.started && FindMethod(m.GetType(), "OnGUI") != null).ToList()) GUI.Run(mb, () => Call(mb, "OnGUI"));
 			GUI.EndFrame();
 			foreach (var d in toDestroy.Where(d => d.Value <= Time.time).ToList()) { toDestroy.Remove(d); DestroyNow(d.Key); }
 			foreach (var a in pendingAsync.ToList()) if (a.frame < FrameCount) { pendingAsync.Remove(a); LoadNow(a.level); a.isDone = true; a.progress = 1f; }
