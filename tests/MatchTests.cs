@@ -432,7 +432,7 @@ public class MatchTests
 			host.Press("MenuInGame_restart_off");
 			host.Wait(1.5f);
 			Assert.True(host.Shows("Look left, right, up and down.") && !Joueur.showJoystick, host.Screen());
-			Assert.Single(GUI.Drawn.Where(e => e.background == "sous_titre"));
+			Assert.Single(GUI.Drawn, e => e.background == "sous_titre");
 			Assert.Empty(Object.FindObjectsOfType(typeof(BillboardFlag)));
 			Regarder(host);
 			Assert.True(Joueur.showJoystick && host.Shows("Reach the barman."));
