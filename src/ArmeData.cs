@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Weapon definition read from the content XML (&lt;Arme&gt;). Type must be an exact TypeArme name;
-/// like the numbers, a missing or malformed value throws.
+/// like the numbers (written with a point), a missing or malformed value throws.
 /// </summary>
 public class ArmeData : ScriptableObject {
 	
@@ -36,8 +37,8 @@ public class ArmeData : ScriptableObject {
 		Type =				(TypeArme)System.Enum.Parse(typeof(TypeArme), _Type);
 		ReputationNeeded =	int.Parse(_Notoriete);
 		Cout =				int.Parse(_Cout);
-		Precision =			float.Parse(_Precision);
-		CadenceTir =		float.Parse(_CadenceTir);
+		Precision =			float.Parse(_Precision, CultureInfo.InvariantCulture);
+		CadenceTir =		float.Parse(_CadenceTir, CultureInfo.InvariantCulture);
 		Contenance =		int.Parse(_Contenance);
 	}
 }

@@ -1,8 +1,9 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Paint ball definition read from the content XML (&lt;Bille&gt;); a missing or malformed number
-/// throws.
+/// (written with a point) throws.
 /// </summary>
 public class BilleData : ScriptableObject {
 	
@@ -22,6 +23,6 @@ public class BilleData : ScriptableObject {
 		Model =				_Model;
 		ReputationNeeded =	int.Parse(_Notoriete);
 		Cout =				int.Parse(_Cout);
-		Precision =			float.Parse(_Precision);
+		Precision =			float.Parse(_Precision, CultureInfo.InvariantCulture);
 	}
 }

@@ -282,9 +282,9 @@ public class Bots : MonoBehaviour {
               cibleMorte = false;
             }
 
-            // The chase stops within 2 units. The bot then picks cover, or waits for its next
-            // action if none is free.
-            if (Vector3.Distance(transform.position, CibleActuelle.transform.position) > 2.0f && !Dead) {
+            // The chase stops within 2 units, or once the target is out. The bot then picks cover,
+            // or waits for its next action if none is free.
+            if (Vector3.Distance(transform.position, CibleActuelle.transform.position) > 2.0f && !cibleMorte) {
               GoToDestination(CibleActuelle.transform.position);
             } else {
               ModePoursuite = false;
@@ -521,6 +521,8 @@ public class Bots : MonoBehaviour {
 
       if (autreBot != null) {
         isDead = autreBot.Dead;
+      } else if (autreJoueur != null) {
+        isDead = autreJoueur.Dead;
       }
 
       // Only living members of the other tag count. The bot itself and team mates are skipped.
@@ -860,7 +862,7 @@ public class Bots : MonoBehaviour {
       if (animation.IsPlaying("Reload_Bot")) {
         animation.Stop("Reload_Bot");
       }
-      if (angleRegardDG != 0) {
+      if (Mathf.Abs(angleRegardDG) > 0.001f) {
         if (angleRegardDG > 0) {
           animation.CrossFade("Tourner_Droite");
           // The turn clip's time is clamped to the look angle, so the ClampForever pose holds at a

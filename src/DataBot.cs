@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// One behaviour profile of a bot. The float fields are tuned by the debug panel in steps of 1.
@@ -21,17 +22,17 @@ public class Comportement : ScriptableObject {
 	public int Temerite = 1;
 
 	/// <summary>
-	/// Parses the attribute strings from the XML file; float.Parse and int.Parse throw on text that
-	/// is not a number.
+	/// Parses the attribute strings from the XML file, whose numbers use a point whatever the
+	/// device's locale; float.Parse and int.Parse throw on text that is not a number.
 	/// </summary>
 	public void Init(string _Type, string _Sortie, string _TirACouvert, string _Immobile, string _CourseACouvert, string _CourseSurCible, string _SautATerre, string _Temerite){
 		Type = GetType(_Type);
-		Sortie = float.Parse(_Sortie);
-		TirACouvert = float.Parse(_TirACouvert);
-		Immobile = float.Parse(_Immobile);
-		CourseACouvert = float.Parse(_CourseACouvert);
-		CourseSurCible = float.Parse(_CourseSurCible);
-		SautATerre = float.Parse(_SautATerre);
+		Sortie = float.Parse(_Sortie, CultureInfo.InvariantCulture);
+		TirACouvert = float.Parse(_TirACouvert, CultureInfo.InvariantCulture);
+		Immobile = float.Parse(_Immobile, CultureInfo.InvariantCulture);
+		CourseACouvert = float.Parse(_CourseACouvert, CultureInfo.InvariantCulture);
+		CourseSurCible = float.Parse(_CourseSurCible, CultureInfo.InvariantCulture);
+		SautATerre = float.Parse(_SautATerre, CultureInfo.InvariantCulture);
 		Temerite = int.Parse(_Temerite);
 	}
 	/// <summary>
@@ -96,10 +97,10 @@ public class DataBot : ScriptableObject {
 	
 	public void Init(string _nom, string _speed, string _precision, string _angleDeviation, string _secondsBeetweenActions){
 		nom = _nom;
-		speed = float.Parse(_speed);
-		precision = float.Parse(_precision);
-		angleDeviation = float.Parse(_angleDeviation);
-		secondsBeetweenActions = float.Parse(_secondsBeetweenActions);
+		speed = float.Parse(_speed, CultureInfo.InvariantCulture);
+		precision = float.Parse(_precision, CultureInfo.InvariantCulture);
+		angleDeviation = float.Parse(_angleDeviation, CultureInfo.InvariantCulture);
+		secondsBeetweenActions = float.Parse(_secondsBeetweenActions, CultureInfo.InvariantCulture);
 		comportements = new List<Comportement>();
 	}
 	/// <summary>

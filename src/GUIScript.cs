@@ -22,8 +22,7 @@ public class GUIScript : MonoBehaviour
 	
 	void Update () 
 	{
-		// 0.5 is the ceiling. Once it is reached the else branch runs and starts fading back out
-		// while Afficher is still set, so the alpha hovers near 0.5.
+		// 0.5 is the ceiling. Once it is reached the alpha holds there while Afficher is set.
 		if(Afficher && GuiT.color.a<0.5f)
 		{
 			Color ActuelColor = GuiT.color;
@@ -32,7 +31,7 @@ public class GUIScript : MonoBehaviour
 			ActuelColor.a = Mathf.SmoothDamp(ActuelColor.a, 0.5f, ref velocityGUI, dureeFade);
 			GuiT.color = ActuelColor;
 		}
-		else
+		else if(!Afficher)
 		{
 			if(GuiT.color.a>0f)
 			{

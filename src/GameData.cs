@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using System.Xml;
 using System.Collections;
 using System.Collections.Generic;
@@ -470,7 +471,7 @@ public class GameData : MonoBehaviour {
 		dataTexte += "<Joueur Nom=\""+joueur.Nom+"\" Reputation=\""+joueur.Reputation+"\" Argent=\""+joueur.Argent+"\" TutoBarman=\""+joueur.TutoBarman+"\" TutoField=\""+joueur.TutoField+"\" Langue=\""+joueur.Langue+"\" NbrPartie=\""+joueur.NbrPartie+"\" NbrGagnees=\""+joueur.NbrGagnees+"\" EnnemisElminies=\""+joueur.EnnemisElminies+"\" NbrSorties=\""+joueur.NbrSorties+"\" MeilleurTemps=\""+joueur.MeilleurTemps+"\" TempsTotal=\""+joueur.TempsTotal+"\" NbrBilles=\""+joueur.NbrBillesTirees+"\"></Joueur>";
 
 		// Options
-		dataTexte += "<Options Sensibility=\""+options.Sensibility+"\" Son=\""+options.sonOn+"\" Music=\""+options.music+"\" ></Options>";
+		dataTexte += "<Options Sensibility=\""+options.Sensibility.ToString(CultureInfo.InvariantCulture)+"\" Son=\""+options.sonOn+"\" Music=\""+options.music+"\" ></Options>";
 		
 		// Personnages
 		dataTexte += "<Personnages>";

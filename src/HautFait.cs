@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Achievement definition read from the content XML; every numeric field goes through Parse, so a
@@ -34,8 +35,8 @@ public class HautFait : ScriptableObject
 		NbrPerdues = NbrPartie - NbrGagnees;
 		EnnemisElmines = int.Parse(_EnnemisElmines);
 		NbrSorties = int.Parse(_NbrSorties);
-		MeilleurTemps = float.Parse(_MeilleurTemps);
-		TempsTotal = float.Parse(_TempsTotal);
+		MeilleurTemps = float.Parse(_MeilleurTemps, CultureInfo.InvariantCulture);
+		TempsTotal = float.Parse(_TempsTotal, CultureInfo.InvariantCulture);
 		SeriePlusLongue = int.Parse(_SeriePlusLongue);
 	}
 }

@@ -358,7 +358,9 @@ public class MainPlayerTactil : MonoBehaviour {
             }
 
 			// The reload clip is set to loop, so its time keeps running past its length. The
-			// reload completes the first frame it reaches the length.
+			// reload completes the first frame it reaches the length. A hit stops every clip, so
+			// the reload starts over once the player is back.
+			animatedModel.animation.CrossFade("Fps_Reload_" + ScriptArme.typeAnim.ToString());
 			if (animatedModel.animation["Fps_Reload_" + ScriptArme.typeAnim.ToString()].time >=  animatedModel.animation["Fps_Reload_" + ScriptArme.typeAnim.ToString()].length)
 			{
                 ActionRechargement();
@@ -1007,6 +1009,8 @@ public class MainPlayerTactil : MonoBehaviour {
         if (Charac.height == Height)
         {
 			Charac.height = Height / 2.0f;
+            if (ModeCourse)
+                ModificateurPrecision -= PrecisionCourse;
             ModeCourse = false;
             // ModificateurPrecision is a running sum of the crouch, run and aim bonuses. Each add
             // must be matched by exactly one subtract, or the error persists.
@@ -1142,7 +1146,10 @@ public class MainPlayerTactil : MonoBehaviour {
             if (ModeAim)
                 Aim();
 
-            Selever();
+            if (ModeAccroupi)
+                Selever();
+            if (ModeCourse)
+                ModificateurPrecision -= PrecisionCourse;
             ModeCourse = false;
             Dead = true;
             Comp.dead = true;

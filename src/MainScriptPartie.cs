@@ -174,8 +174,8 @@ public class MainScriptPartie : MonoBehaviour
 		InitialisationManche();
 		// Bots on the MainBot layer do not collide with Shoot or ObstacleJoueur objects.
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("MainBot"), LayerMask.NameToLayer("Shoot"));
-		// A value of 0 matches SleepTimeout.NeverSleep, which keeps the screen on during play.
-		Screen.sleepTimeout = 0;
+		// SleepTimeout.NeverSleep keeps the screen on during play.
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
 		Physics.IgnoreLayerCollision(LayerMask.NameToLayer("MainBot"), LayerMask.NameToLayer("ObstacleJoueur"));
 	}
@@ -371,6 +371,7 @@ public class MainScriptPartie : MonoBehaviour
 			dateLastSpawn = 0;
 
 			dateDebutAttente = 0;
+			Attente = true;
 			numeroVague = 0;
 
 			nombreSpawn = 0;
@@ -1215,10 +1216,9 @@ public class MainScriptPartie : MonoBehaviour
 			// has passed since dateDebutAttente.
 			if (dateLastSpawn + modeJeu.dureeRespawnBot < Time.fixedTime && nombreSpawn < modeJeu.nombreParVague)
 			{
-				// Random.Range with int bounds leaves out the upper bound, so the last spawn point
-				// in the array is never picked. With a single spawn point the range is (0, 0) and
-				// returns 0.
-				Transform spawnPoint = spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length - 1)].transform;
+				// Random.Range with int bounds leaves out the upper bound, so any spawn point in the
+				// array may be picked.
+				Transform spawnPoint = spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Length)].transform;
 				SpawnBot(Teams.Team2, spawnPoint);
 				dateLastSpawn = Time.fixedTime;
 				nombreSpawn++;
@@ -1261,9 +1261,9 @@ public class MainScriptPartie : MonoBehaviour
 			}
 		}
 
-		// The upper bound is left out, so the last far-enough position is never chosen. If no
+		// The upper bound is left out, so any far-enough position may be chosen. If no
 		// position is far enough, positions is empty and indexing it throws.
-		int rand = UnityEngine.Random.Range(0, positions.Count - 1);
+		int rand = UnityEngine.Random.Range(0, positions.Count);
 
 		// gestion de la position du drapeau
 		RaycastHit hit;
@@ -1283,9 +1283,8 @@ public class MainScriptPartie : MonoBehaviour
 
 	private void SpawnQG()
 	{
-		// The upper bound is left out, so the last QG position is never used. With a single
-		// position, index 0 is used.
-		int rand = UnityEngine.Random.Range(0, positionsQG.Length - 1);
+		// The upper bound is left out, so any QG position may be used.
+		int rand = UnityEngine.Random.Range(0, positionsQG.Length);
 		ObjectifQG = Instantiate(modeleQG, positionsQG[rand].transform.position, Quaternion.identity) as GameObject;
 		ObjectifQG.name = "Objectif";
 	}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class OptionsData : ScriptableObject {
 	
@@ -7,11 +8,11 @@ public class OptionsData : ScriptableObject {
 	public bool music = true;
 	
 	/// <summary>
-	/// float.Parse uses the current culture, so the decimal separator must match it.
+	/// The sensitivity is written with a point, whatever the device's locale.
 	/// </summary>
 	public void Init(	string _Sensibility, string _Son, string _music)
 	{
-		Sensibility = 		float.Parse(_Sensibility);
+		Sensibility = 		float.Parse(_Sensibility, CultureInfo.InvariantCulture);
 		sonOn = 			bool.Parse(_Son);
 		music = 			bool.Parse(_music);
 	}

@@ -5,6 +5,8 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using System.Globalization;
+using System.Security;
 
 public class ParamBots : MonoBehaviour {
 	/// <summary>
@@ -125,12 +127,13 @@ public class ParamBots : MonoBehaviour {
 	//Sauvegarde du xml
 	public IEnumerator SauvegarderXML(){
 		// The root and IA wrapper elements are written so that ParseXML finds DataBots at any
-		// depth when reading back.
+		// depth when reading back. Numbers are written with a point, as DataBot reads them, and
+		// the name is escaped.
 		string dataTexte = "<XField><IA>";
 		foreach(DataBot data in datas){
-		dataTexte += "<DataBots Nom=\""+data.nom+"\" Speed=\""+data.speed+"\" Precision=\""+data.precision+"\" AngleDeviation=\""+data.angleDeviation+"\" SecondsBeetweenActions=\""+data.secondsBeetweenActions+"\">";
+		dataTexte += "<DataBots Nom=\""+SecurityElement.Escape(data.nom)+"\" Speed=\""+data.speed.ToString(CultureInfo.InvariantCulture)+"\" Precision=\""+data.precision.ToString(CultureInfo.InvariantCulture)+"\" AngleDeviation=\""+data.angleDeviation.ToString(CultureInfo.InvariantCulture)+"\" SecondsBeetweenActions=\""+data.secondsBeetweenActions.ToString(CultureInfo.InvariantCulture)+"\">";
 			foreach(Comportement comp in data.comportements){
-				dataTexte += "<Comportement Type=\""+comp.Type.ToString()+"\" Sortie=\""+comp.Sortie+"\" TirCouvert=\""+comp.TirACouvert+"\" Immobile=\""+comp.Immobile+"\" CourseCouvert=\""+comp.CourseACouvert+"\" CourseCible=\""+comp.CourseSurCible+"\" Temerite=\""+comp.Temerite+"\" SautATerre=\""+comp.SautATerre+"\"></Comportement>";
+				dataTexte += "<Comportement Type=\""+comp.Type.ToString()+"\" Sortie=\""+comp.Sortie.ToString(CultureInfo.InvariantCulture)+"\" TirCouvert=\""+comp.TirACouvert.ToString(CultureInfo.InvariantCulture)+"\" Immobile=\""+comp.Immobile.ToString(CultureInfo.InvariantCulture)+"\" CourseCouvert=\""+comp.CourseACouvert.ToString(CultureInfo.InvariantCulture)+"\" CourseCible=\""+comp.CourseSurCible.ToString(CultureInfo.InvariantCulture)+"\" Temerite=\""+comp.Temerite+"\" SautATerre=\""+comp.SautATerre.ToString(CultureInfo.InvariantCulture)+"\"></Comportement>";
 			}
 			dataTexte += "</DataBots>";
 		}

@@ -72,6 +72,7 @@ public class TexteInGame : MonoBehaviour {
 						if(clignote == false){
 							activated = false;
 						}else{
+							dateDebut = Time.fixedTime;
 							actualStep = Step.FadeIn;
 						}
 					}

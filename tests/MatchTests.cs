@@ -86,6 +86,7 @@ public class MatchTests
 			Assert.Equal(3, Bots.Count(b => b.name == "David(Clone)" && b.tag == "Team2"));
 			foreach (var s in new[] { "btn_pause", "TimeAttack", "btn_tir", "btn_cible", "btn_up", "sprint", "Abyss_inter", "50 / 50", "btn_bot_in" }) Assert.True(host.Shows(s), s);
 			Assert.True(Joueur.Comp.myJoystick.fondJoystick.guiTexture.enabled);
+			Assert.Equal(SleepTimeout.NeverSleep, Screen.sleepTimeout);
 		}
 	}
 
@@ -139,6 +140,21 @@ public class MatchTests
 			host.Wait(1);
 			Assert.True(Vector3.Distance(Joueur.transform.position, depart) > 9);
 		}
+		using (var host = Match("Arach", ModeJeuData.TypePartie.Assaut))
+		{
+			// Hit while sprinting and reloading (no bots here): once back, the reload ends and the sight is as wide as before.
+			System.Func<float> viseur = () => GUI.Drawn.Last(e => e.background == "cible" || e.background == "cible_Lock").rect.width;
+			float largeur = viseur();
+			Fire(host, 0.5f);
+			Input.Drag(61, 402, 61, 402, 1);
+			host.Wait(0.3f);
+			host.Player.Tap(900, 50);
+			Assert.True(Joueur.ModeCourse);
+			Joueur.Toucher(Joueur.transform);
+			host.Wait(4);
+			Assert.True(host.Shows("50 / 50"));
+			Assert.Equal(largeur, viseur());
+		}
 	}
 
 	[Fact]
@@ -154,6 +170,8 @@ public class MatchTests
 			for (int i = 0; i < 450 && !Joueur.Dead; i++) Engine.Tick();
 			Assert.True(host.Logged("Joueur touché par David(Clone)"));
 			Assert.True(Joueur.Dead && host.Shows("peinture"));
+			host.Wait(1);
+			Assert.DoesNotContain(Bots, b => b.CibleActuelle == Joueur.transform);		// none keeps aiming at him while he is out
 			for (int i = 0; i < 75 && Joueur.Dead; i++) Engine.Tick();
 			Assert.False(Joueur.Dead);
 			Assert.Equal(new Vector3(0, 1, 0), Joueur.transform.position);
@@ -222,8 +240,6 @@ public class MatchTests
 			Assert.True(Bots.All(b => b.startPosition.tag == "Spawn"));
 			var bot = Bots.OrderBy(b => Vector3.Distance(b.transform.position, Joueur.transform.position)).First();
 			for (int i = 0; i < 10 && !bot.Dead; i++) { Face(host, bot.Tete.position); Fire(host, 0.5f); }
-			host.Wait(12);
-			Assert.True(bot == null, "left by SortieBot");
 			Assert.Equal(1, Partie.nombreBotElimines);
 			for (int i = 0; i < 60 && !Partie.Attente; i++)
 			{
@@ -234,6 +250,12 @@ public class MatchTests
 			Assert.True(host.Shows("Next wave 2"));
 			host.Wait(5.5f);
 			Assert.True(host.Shows("Wave 2 started !") && Partie.numeroVague == 2);
+			Assert.True(bot == null, "left by SortieBot");
+			// Restarted mid-wave, the round starts again from the first wave.
+			host.Player.Tap(30, 30);
+			host.Press("MenuInGame_restart_off");
+			host.Wait(4);
+			Assert.Equal(1, Partie.numeroVague);
 		}
 	}
 
@@ -415,6 +437,24 @@ public class MatchTests
 			Assert.True(host.Shows("Precision : 0.25"));
 			host.Player.Do("tap 190 30");
 			Assert.True(host.Shows("Precision : 0.2") && ParamBots.GetInstance().datas.Count == 1);
+
+			// On a device whose locale writes 0,25 the file (written with points) still reads, and a
+			// name typed with quotes and brackets is saved as it is.
+			new Player();
+			Engine.Culture = new System.Globalization.CultureInfo("fr-FR");
+			Scenes.BotsPanel();
+			host.Player.Start("_menu");
+			host.Wait(3);
+			host.Player.Do("tap 734 30");
+			Assert.True(host.Shows("Precision : 0,25"), host.Screen());
+			ParamBots.GetInstance().datas[1].nom = "Bot \"<1>\" & co";
+			host.Press("Valider");
+			new Player();
+			Scenes.BotsPanel();
+			host.Player.Start("_menu");
+			host.Wait(3);
+			Assert.Equal(new[] { "Default", "Bot \"<1>\" & co" }, ParamBots.GetInstance().datas.Select(d => d.nom));
+			Assert.Equal(0.25f, ParamBots.GetInstance().datas[1].precision);
 		}
 	}
 

@@ -27,6 +27,13 @@ public class MenuTests
 			Assert.Equal("0", Value("Money : "));
 			Assert.True(host.Logged("Load defaut"));
 		}
+		using (var host = new Host())
+		{
+			Engine.Culture = new System.Globalization.CultureInfo("fr-FR");		// a device whose numbers take a comma
+			host.Player.Start("_menu");
+			host.Wait(2.5f);
+			Assert.True(host.Shows("accueil") && Value("Fame : ") == "0");
+		}
 	}
 
 	[Fact]

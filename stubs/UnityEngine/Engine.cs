@@ -24,6 +24,9 @@ namespace UnityEngine
 		public static readonly List<string> Log = new List<string>();
 		public static Action<string> OnLog;
 		public static int FrameCount { get; private set; }
+		/// <summary>The device's locale, which the scripts' number parsing and formatting use (invariant unless a test sets one).</summary>
+		public static CultureInfo Culture { get { return culture; } set { CultureInfo.CurrentCulture = culture = value; } }
+		static CultureInfo culture;
 
 		class Invocation { public MonoBehaviour mb; public string method; public float at, rate; }
 
@@ -35,8 +38,7 @@ namespace UnityEngine
 			pendingLevel = null; building = 0; Log.Clear(); FrameCount = 0; Application.loadedLevelName = "";
 			Time.Reset(); Input.Reset(); GUI.Reset(); Physics.Reset(); Screen.width = 1024; Screen.height = 768;
 			PlayerPrefs.Reload(); Random.InitState(0);
-			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			CultureInfo.DefaultThreadCurrentCulture = Culture = CultureInfo.InvariantCulture;
 		}
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
@@ -220,7 +222,7 @@ namespace UnityEngine
 		/// <summary>One frame: Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, OnGUI, destroys, scene loads.</summary>
 		public static void Tick()
 		{
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+			CultureInfo.CurrentCulture = Culture;
 			FrameCount++;
 			Time.Advance();
 			Input.BeginFrame();

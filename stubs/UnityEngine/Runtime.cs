@@ -141,4 +141,5 @@ namespace UnityEngine
 		public static bool fullScreen;
 		public static int sleepTimeout;
 	}
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 }
