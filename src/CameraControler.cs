@@ -140,13 +140,13 @@ public class CameraControler : MonoBehaviour {
 
 	/// <summary>
 	/// Jumps straight to the last waypoint in the current direction. If there is no further
-	/// waypoint, Position and Rotation stay at zero.
+	/// waypoint, it goes to the current target, and the speeds changed by Accelerer are restored.
 	/// </summary>
 	public void TerminerTrajet()
 	{
 		
-		Vector3 Position = Vector3.zero;
-		Vector3 Rotation= Vector3.zero;
+		Vector3 Position = destScript.transform.position;
+		Vector3 Rotation= destScript.transform.eulerAngles;
 		
 		DestinationCamera Dummy;
 		if(sensDeplacement){Dummy = destScript.NextDummy;}
@@ -165,6 +165,8 @@ public class CameraControler : MonoBehaviour {
 		transform.position = Position;
 		transform.eulerAngles = Rotation;
 		Arrive = true;
+		vitesseTranslationMax = oldVitesseTranslationMax;
+		DampingRotation = oldDampingRotation;
 	}
 	
 	public void Accelerer()

@@ -161,6 +161,7 @@ public class DB_Debug : MonoBehaviour {
 		
         // The frame-rate label is always red, whatever couleur is set to.
         GUI.color = Color.red;
+	    if(showFPS)
 	    GUI.Label(new Rect(Screen.width * fpsPosition.x, Screen.height * fpsPosition.y, 100, 20), fps.ToString("f2"));
 	}
 	

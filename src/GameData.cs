@@ -285,7 +285,10 @@ public class GameData : MonoBehaviour {
 				
 				yield return XMLSauvegarde;
 				try{
-					ParseXMLSauvegarde();
+					// A save that could not be read already holds the defaults.
+					if(error == string.Empty){
+						ParseXMLSauvegarde();
+					}
 				}catch(Exception e) {
 					error = e.Message;
 					Debug.Log (error);

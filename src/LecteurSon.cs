@@ -31,6 +31,7 @@ public class LecteurSon : MonoBehaviour {
 		audio.volume = Mathf.SmoothDamp (audio.volume, DestVolume, ref velocityVolume, dureeFadeVolume);
 		if(fadeOut && audio.volume<0.01f) {
 			fadeOut=false;
+			isPlaying=false;
 		}
 	}
 	public void StopSound(float dureeFadeOut) {

@@ -1469,9 +1469,9 @@ public class MenuPrincipal : MonoBehaviour {
 		// 0.05*width (ratio 0, cursor at XCurseurMin) and reaches -(Count-3)*0.33125*width once
 		// scrolled to the end (ratio 1, cursor at XCurseurMax). Example with 5 items: the end
 		// offset is 0.05w - 0.6625w, and the ratio there is -0.6125w / -0.6625w, which is about
-		// 0.92. With exactly 3 items the divisor is zero, and guiPosition[0] must exist or this
-		// line throws.
-		float coordonneBille = XCurseurMin + ((guiPosition[0].x - 0.05f*Screen.width)/(-(guiPosition.Count-3)*(0.33125f*Screen.width)) ) * (XCurseurMax - XCurseurMin);
+		// 0.92. With 3 items or fewer the divisor stays that of 4 items, so the cursor rests at
+		// XCurseurMin, and guiPosition[0] must exist or this line throws.
+		float coordonneBille = XCurseurMin + ((guiPosition[0].x - 0.05f*Screen.width)/(-Mathf.Max(1, guiPosition.Count-3)*(0.33125f*Screen.width)) ) * (XCurseurMax - XCurseurMin);
 		
 		//position curseur
 		GUI.Label(new Rect(coordonneBille, Screen.height*0.8f, Screen.width*0.04f, Screen.height*0.03f), string.Empty, curseur);

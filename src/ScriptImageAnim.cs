@@ -80,6 +80,7 @@ public class ScriptImageAnim : MonoBehaviour {
 	}
 	//Demarre les animations
 	public void Masquer(){
+		start = true;
 		end = true;
 	}
 }

@@ -31,8 +31,10 @@ public class SplashScreen : MonoBehaviour {
 			// The image stays fully visible for dureeBillBoard seconds, then fades out.
 			if(dateDebutBillboard + dureeBillBoard <= Time.fixedTime){
 				// SmoothDamp with dureeFadeOut as its smoothing time approaches 0 only
-				// asymptotically, hence the 0.1 cut-off just below.
-				alpha = Mathf.SmoothDamp(alpha, 0, ref velocityAlpha, dureeFadeOut);
+				// asymptotically, hence the 0.1 cut-off just below. It steps once a frame, on the
+				// repaint pass.
+				if(Event.current.type == EventType.Repaint)
+					alpha = Mathf.SmoothDamp(alpha, 0, ref velocityAlpha, dureeFadeOut);
 				if(alpha <= 0.1f){
 					activated = false;
 				}

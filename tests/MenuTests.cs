@@ -26,6 +26,7 @@ public class MenuTests
 			Assert.Equal("0", Value("Fame : "));
 			Assert.Equal("0", Value("Money : "));
 			Assert.True(host.Logged("Load defaut"));
+			Assert.False(host.Logged("Object reference"), "a save that is not there is not parsed");
 		}
 		using (var host = new Host())
 		{

@@ -161,6 +161,10 @@ namespace UnityEngine
 		public static void EndScrollView() { EndGroup(); }
 	}
 
+	public enum EventType { Repaint = 7 }
+	/// <summary>The GUI event being handled: the stand-in makes one GUI pass a frame, the repaint.</summary>
+	public class Event { public static readonly Event current = new Event(); public EventType type = EventType.Repaint; }
+
 	public static class GUIUtility
 	{
 		public static void RotateAroundPivot(float angle, Vector2 pivot)
