@@ -58,7 +58,6 @@ public static partial class Scenes
 		var marchageGUI = gui.With<MarchageGUI>(g =>
 		{
 			g.modeGUI = true;
-			g.menuSightHeight = new Rect(0.83f, 0.01f, 0.16f, 0.65f);
 			g.TextureGyro = Placeholder("Gyro");
 			g.TextureJoystick = Placeholder("Joystick");
 		});

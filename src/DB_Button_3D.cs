@@ -31,6 +31,10 @@ public class DB_Button_3D : MonoBehaviour {
 		//Create rect from renderer bounds
 		min = UsedCamera.WorldToScreenPoint(new Vector3(renderer.bounds.min.x,renderer.bounds.min.y,renderer.bounds.min.z));
 		max = UsedCamera.WorldToScreenPoint(new Vector3(renderer.bounds.max.x,renderer.bounds.max.y,renderer.bounds.max.z));
+		// A turned camera can project the corners the other way round.
+		Vector3 coin = min;
+		min = Vector3.Min(coin, max);
+		max = Vector3.Max(coin, max);
 	}
 
     // Update is called once per frame

@@ -160,6 +160,7 @@ public class DB_InputManager : MonoBehaviour {
 		locked = true;
 		deplacementPersonnage = Vector2.zero;
 		deplacementCamera = Vector2.zero;
+		zoom = 0;
 		run = false;
 	}
 	

@@ -48,10 +48,10 @@ public class MarchageGUI : MonoBehaviour
 	public bool modeGUI;
 	
 	/// <summary>
-	/// Screen-relative fractions stored in pixels at field init; Awake copies it to
-	/// pourcentSightHeight, which InitGUIPosition then treats as fractions of the screen.
+	/// Screen-relative fractions; Awake copies them to pourcentSightHeight, from which
+	/// InitGUIPosition makes the pixel rect.
 	/// </summary>
-	public Rect menuSightHeight = new Rect(Screen.width * 0.83f, Screen.height * 0.01f, Screen.width * 0.16f, Screen.height * 0.65f);
+	public Rect menuSightHeight = new Rect(0.83f, 0.01f, 0.16f, 0.65f);
 	
 	public Rect pourcentSightHeight;
 	public GUIStyle styleFond = new GUIStyle();
@@ -105,6 +105,13 @@ public class MarchageGUI : MonoBehaviour
 	}
 	
 	public Camera GetGUICamera() { return GUICamera; }
+	
+	void OnDestroy()
+	{
+		// The full-screen texture made in Awake goes with the scene.
+		if(GUICamera.targetTexture != null)
+			Destroy(GUICamera.targetTexture);
+	}
 	
 	void Start ()
 	{

@@ -63,8 +63,9 @@ public class OnlineLevelManager : MonoBehaviour
     private void LoadLevelSuccess()
     {
         // Runs only after a map was picked, because downloadingMap is set first in
-        // StartDownloadMap; a success arriving after Refresh cleared it would fail on null.
-        Application.LoadLevel(downloadingMap.Name);
+        // StartDownloadMap; a success arriving after Refresh cleared it loads nothing.
+        if (downloadingMap != null)
+            Application.LoadLevel(downloadingMap.Name);
     }
 
     private void LoadLevelFail(string _error)

@@ -69,7 +69,8 @@ public class OnlineXMLManager : MonoBehaviour {
 			Debug.LogError(download.error); // On affiche l'erreur
 		}
 		else { // Sinon on lit les données
-			ReadXMLFromWWW(); // On lance la méthode de lecture des datas
+			// A catalogue that does not parse is reported as a failure.
+			try { ReadXMLFromWWW(); } catch (Exception e) { if(failEvent != null) failEvent(e.Message); }
 		}
 	}
 	
@@ -93,12 +94,12 @@ public class OnlineXMLManager : MonoBehaviour {
 		download = WWW.LoadFromCacheOrDownload(URLXML, 5); // On met la version a 5 pour limiter les cas d'erreurs
 		yield return download;
 		
-		if (download.error != null && download.text != null) { // Si le fichier est corrompu
+		if (download.error != null || download.text == null) { // Si le fichier est corrompu
 			Debug.LogError(download.error);
 			if(failEvent != null)
 				failEvent(download.error);
 		} else { // Sinon on lit les données
-			ReadXMLFromWWW(); // On lance la méthode de lecture des datas
+			try { ReadXMLFromWWW(); } catch (Exception e) { if(failEvent != null) failEvent(e.Message); }
 		}
 	}
 	

@@ -73,6 +73,12 @@ public class OnlineTests
 				Func<float> pourcent = () => float.Parse((Texte("Loading online content : MarchageVillage ==> ") ?? "0%").Split(' ').Last().TrimEnd('%'));
 				Attendre(host, () => pourcent() > 0);
 				Assert.InRange(pourcent(), 0.1f, 99.9f);
+				host.Press("Refresh");					// mid-download: the list again, and the download that ends later loads nothing
+				var cache = Path.Combine(host.Folder, "wwwcache");
+				Attendre(host, () => Directory.GetFiles(cache).Length == 1);
+				host.Wait(0.5f);
+				Assert.True(host.Shows("Start map") && !host.Logged("exception"), host.Screen());
+				host.Press("Start map");
 				Attendre(host, () => Application.loadedLevelName == "MarchageVillage");
 				host.Wait(0.5f);
 				Assert.NotNull(GameObject.Find("PersoMarchage"));

@@ -42,9 +42,12 @@ public class WalkTests
 			host.Wait(2);
 			Assert.True(host.Shows("Debout") && !host.Shows("RotateLeft"), host.Screen());
 
-			p.Do("drag 150 618 150 520 1");		// joystick forward
-			Assert.True(At("PersoMarchage").z > 1 && At("RigJoueur").z > 1);
+			Assert.Equal(850, GUI.Drawn.First(e => e.text == "Sight height").rect.x, 0);	// the sight panel, on the right
+			Input.Drag(150, 618, 150, 520, 1);		// joystick forward, and a button pressed meanwhile
+			host.Wait(0.3f);
 			host.Press("Genoux");
+			host.Wait(1);
+			Assert.True(At("PersoMarchage").z > 1 && At("RigJoueur").z > 1);
 			Assert.True(host.Shows("2.95 feet \n0.90 meters"), host.Screen());
 			host.Press("Couche");
 			Assert.True(host.Shows("0.98 feet \n0.30 meters"), host.Screen());
