@@ -8,7 +8,7 @@ public class MenuPrincipal : MonoBehaviour {
 	public CameraControler ScriptCam;
 	private Chargement loader;
 	
-	private ParamBots paramemeters;
+	private ParamBots parameters;
 	private GameData gameData;
 	public LecteurSon _sonPlayer;
 	
@@ -167,7 +167,7 @@ public class MenuPrincipal : MonoBehaviour {
 	
 	private Dialogue dialogueElement;
 
-	public delegate void TestDelegate(string toto);//delegate
+	public delegate void TestDelegate(string nomElement);//delegate
 
 	
 	
@@ -198,7 +198,7 @@ public class MenuPrincipal : MonoBehaviour {
 		
 	}
 	void InitParameters(){
-		paramemeters = ParamBots.GetInstance();
+		parameters = ParamBots.GetInstance();
 		gameData = GameData.GetInstance();
 	}
 	void InitMusicPlayer(){
@@ -635,10 +635,10 @@ public class MenuPrincipal : MonoBehaviour {
 								{
 									destMap = "MapTuto";
 									destImage = "CSFieldSmall";
-									paramemeters.type = ModeJeuData.TypePartie.Tutorial;
+									parameters.type = ModeJeuData.TypePartie.Tutorial;
 									nombreImages = 3;
-									paramemeters.perso = actualPerso;
-									paramemeters.partieTest = true;
+									parameters.perso = actualPerso;
+									parameters.partieTest = true;
 									// A practice match always runs on the tutorial map with a test
 									// flag and uses the Barman save slot set by SelectMapMenu.
 									Charger(destMap, destImage, nombreImages);
@@ -924,7 +924,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Roger:
 			destMap = "CSFieldBig";
 			destImage = "CSFieldBig";
-			paramemeters.type = ModeJeuData.TypePartie.TimeAttack;
+			parameters.type = ModeJeuData.TypePartie.TimeAttack;
             nombreImages = 3;
 			actualMenuCarte = MenuRoger;
 			// Roger's card sits against the right edge. A square the height of the screen is
@@ -935,7 +935,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Ben:
 			destMap = "CSFieldBig";
 			destImage = "CSFieldBig";
-			paramemeters.type = ModeJeuData.TypePartie.SurvivalFlag;
+			parameters.type = ModeJeuData.TypePartie.SurvivalFlag;
             nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuBen;
@@ -944,7 +944,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.David:
 			destMap = "CSFieldSmall";
 			destImage = "CSFieldSmall";
-			paramemeters.type = ModeJeuData.TypePartie.TimeAttack;
+			parameters.type = ModeJeuData.TypePartie.TimeAttack;
 			nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuDavid;
@@ -953,7 +953,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Marco:
 			destMap = "Arach";
 			destImage = "Arach";
-			paramemeters.type = ModeJeuData.TypePartie.TimeAttack;
+			parameters.type = ModeJeuData.TypePartie.TimeAttack;
             nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuMarco;
@@ -962,7 +962,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Brad:
 			destMap = "PakistanMaison";
 			destImage = "PakistanMaison";
-			paramemeters.type = ModeJeuData.TypePartie.TimeAttack;
+			parameters.type = ModeJeuData.TypePartie.TimeAttack;
 			nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuBrad;
@@ -971,7 +971,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Mike:
 			destMap = "Apocalypcity";
 			destImage = "Apocalypcity";
-			paramemeters.type = ModeJeuData.TypePartie.SurvivalFlag;
+			parameters.type = ModeJeuData.TypePartie.SurvivalFlag;
             nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuMike;
@@ -980,7 +980,7 @@ public class MenuPrincipal : MonoBehaviour {
 		case Menus.Tony:
 			destMap = "PakistanJardin";
 			destImage = "PakistanJardin";
-			paramemeters.type = ModeJeuData.TypePartie.Overkill;
+			parameters.type = ModeJeuData.TypePartie.Overkill;
             nombreImages = 3;
 			positionMenuCarte = new Rect(Screen.width*0.05f, Screen.height*0,Screen.height,Screen.height);
 			actualMenuCarte = MenuTony;
@@ -1014,10 +1014,10 @@ public class MenuPrincipal : MonoBehaviour {
 			GUI.Label(new Rect(Screen.height*0.535f, Screen.height*0.015f, Screen.height*0.30f, Screen.height*0.042f), gameData.textesInterfaces["Notoriete"].ToString(), styleTitreYellow);
 			GUI.Label(new Rect(Screen.height*0.580f, Screen.height*0.052f, Screen.height*0.160f, Screen.height*0.042f), gameData.GetPersoDataByName(menuType.ToString()).ReputationNeeded.ToString(), styleTexte);
 			
-			GUI.Label(new Rect(Screen.height*0.267f, Screen.height*0.08f, Screen.height*0.6f, Screen.height*0.14f), destMap.ToString(), styleTitreBlanc);
+			GUI.Label(new Rect(Screen.height*0.267f, Screen.height*0.08f, Screen.height*0.6f, Screen.height*0.14f), destMap, styleTitreBlanc);
 			GUI.Label(new Rect(Screen.height*0.2f, Screen.height*0.18f, Screen.height*0.65f, Screen.height*0.14f), gameData.textesInterfaces["TesObjectifs"].ToString(), styleTitreYellow);
-			GUI.Label(new Rect(Screen.height*0.042f, Screen.height*0.24f, Screen.height*0.2f, Screen.height*0.2f), pictoModes[paramemeters.type]as Texture2D);
-			GUI.Label(new Rect(Screen.height*0.32f, Screen.height*0.3f, Screen.height*0.65f, Screen.height*0.325f), gameData.GetModeDataByType(paramemeters.type).Descriptif, styleTexteDescriptif);
+			GUI.Label(new Rect(Screen.height*0.042f, Screen.height*0.24f, Screen.height*0.2f, Screen.height*0.2f), pictoModes[parameters.type]as Texture2D);
+			GUI.Label(new Rect(Screen.height*0.32f, Screen.height*0.3f, Screen.height*0.65f, Screen.height*0.325f), gameData.GetModeDataByType(parameters.type).Descriptif, styleTexteDescriptif);
 			GUI.color = Color.white;
 			
 			int Temps_min;
@@ -1044,10 +1044,10 @@ public class MenuPrincipal : MonoBehaviour {
 			GUI.Label(new Rect(Screen.height*0.35f, Screen.height*0.7646f, Screen.height*0.026f, Screen.height*0.042f), ":", styleTexteDescriptifMode);
 			GUI.Label(new Rect(Screen.height*0.3542f, Screen.height*0.7646f, Screen.height*0.15625f, Screen.height*0.042f), actualPerso.NbrPerdues.ToString(), styleTexte);
 						
-			int Temps2_min;
-			int Temps2_sec;
-			Temps2_min = (int)(actualPerso.MeilleurTemps / 60 );
-			Temps2_sec = (int)(actualPerso.MeilleurTemps- (Temps2_min * 60 ));
+			int MeilleurTemps_min;
+			int MeilleurTemps_sec;
+			MeilleurTemps_min = (int)(actualPerso.MeilleurTemps / 60 );
+			MeilleurTemps_sec = (int)(actualPerso.MeilleurTemps- (MeilleurTemps_min * 60 ));
 			
 			GUI.Label(new Rect(Screen.height*0.52f, Screen.height*0.61f, Screen.height*0.30f, Screen.height*0.042f), gameData.textesInterfaces["BilleUtilisees"].ToString(), styleTexteDescriptifMode);
 			GUI.Label(new Rect(Screen.height*0.82f, Screen.height*0.61f, Screen.height*0.026f, Screen.height*0.042f), ":", styleTexteDescriptifMode);
@@ -1055,7 +1055,7 @@ public class MenuPrincipal : MonoBehaviour {
 			
 			GUI.Label(new Rect(Screen.height*0.52f, Screen.height*0.66f, Screen.height*0.26f, Screen.height*0.042f), gameData.textesInterfaces["MeilleurTemps"].ToString(), styleTexteDescriptifMode);
 			GUI.Label(new Rect(Screen.height*0.82f, Screen.height*0.66f, Screen.height*0.026f, Screen.height*0.042f), ":", styleTexteDescriptifMode);
-			GUI.Label(new Rect(Screen.height*0.8229f, Screen.height*0.66f, Screen.height*0.15625f, Screen.height*0.042f), Temps2_min+"'"+Temps2_sec+"''", styleTexte);
+			GUI.Label(new Rect(Screen.height*0.8229f, Screen.height*0.66f, Screen.height*0.15625f, Screen.height*0.042f), MeilleurTemps_min+"'"+MeilleurTemps_sec+"''", styleTexte);
 			
 			GUI.Label(new Rect(Screen.height*0.52f, Screen.height*0.7125f, Screen.height*0.26f, Screen.height*0.042f), gameData.textesInterfaces["Touches"].ToString(), styleTexteDescriptifMode);
 			GUI.Label(new Rect(Screen.height*0.82f, Screen.height*0.7125f, Screen.height*0.026f, Screen.height*0.042f), ":", styleTexteDescriptifMode);
@@ -1067,8 +1067,8 @@ public class MenuPrincipal : MonoBehaviour {
 			
 			if(accessible && GUI.Button(new Rect(Screen.height*0.67f, Screen.height*0.8958f, Screen.height*0.067f*4, Screen.height*0.067f), gameData.textesInterfaces["Demarrer"].ToString(), btnVide))
 				{
-					paramemeters.perso = actualPerso;
-					paramemeters.partieTest = false;
+					parameters.perso = actualPerso;
+					parameters.partieTest = false;
 					Charger(destMap, destImage, nombreImages);
 				}
 			
@@ -1090,7 +1090,7 @@ public class MenuPrincipal : MonoBehaviour {
 	{
 		
 		
-		float coordinate = Screen.width*0.2f;
+		float largeurColonne = Screen.width*0.2f;
 		
 		// Looks up progress by texture asset name, so each texture file under Barman/Maps, Modes
 		// and Personnages must be named exactly like its map, mode or character entry in GameData.
@@ -1115,16 +1115,16 @@ public class MenuPrincipal : MonoBehaviour {
 			}
 			
 			//modeSelection
-			GUI.BeginGroup(new Rect(Screen.width*0.075f, Screen.height*0.1458f, coordinate, Screen.height*0.67f));
-				GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, modeSelection);
+			GUI.BeginGroup(new Rect(Screen.width*0.075f, Screen.height*0.1458f, largeurColonne, Screen.height*0.67f));
+				GUI.Label(new Rect(0, 0, largeurColonne, Screen.height*0.67f), string.Empty, modeSelection);
 				if(GameData.IsHD())
-					GUI.Label(new Rect(0, Screen.height*0.37f, Screen.width*0.2f, Screen.height*0.3f), gameData.textesInterfaces["Desc"+texturesModes[indexMode].name].ToString(), styleTexteDescriptif);
+					GUI.Label(new Rect(0, Screen.height*0.37f, largeurColonne, Screen.height*0.3f), gameData.textesInterfaces["Desc"+texturesModes[indexMode].name].ToString(), styleTexteDescriptif);
 				GUI.Label(new Rect(Screen.width*0.03f, Screen.height*0.15f, Screen.height*0.2f, Screen.height*0.2f), string.Empty, pictoSelection);
 			GUI.EndGroup();	
 			if(!mode.Debloquee)
 			{
 				GUI.color = new Color(1,1,1,0.7f);
-				GUI.Label(new Rect(Screen.width*0.075f, Screen.height*0.30f, coordinate/2, coordinate/2), gameData.textesInterfaces["ModeNonDebloque"].ToString(), Locked);
+				GUI.Label(new Rect(Screen.width*0.075f, Screen.height*0.30f, largeurColonne/2, largeurColonne/2), gameData.textesInterfaces["ModeNonDebloque"].ToString(), Locked);
 				GUI.color = Color.white;
 			}
 			else if(!mode.Utilisee)
@@ -1138,7 +1138,7 @@ public class MenuPrincipal : MonoBehaviour {
 				ChangeIndexMode(-1);
 			}
 			
-			GUI.Label(new Rect(Screen.width*0.075f, Screen.height*0.73f, coordinate, Screen.height*0.08f), (indexMode+1).ToString() + "/" + texturesModes.Count.ToString(), styleTexte);
+			GUI.Label(new Rect(Screen.width*0.075f, Screen.height*0.73f, largeurColonne, Screen.height*0.08f), (indexMode+1).ToString() + "/" + texturesModes.Count.ToString(), styleTexte);
 			
 			
 			//flecheDroite
@@ -1149,17 +1149,17 @@ public class MenuPrincipal : MonoBehaviour {
 			}
 			
 			//Map Selection
-			GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.1458f, Screen.width*0.2f, Screen.height*0.67f), string.Empty, mapSelection);
+			GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.1458f, largeurColonne, Screen.height*0.67f), string.Empty, mapSelection);
 			
 			if(!map.Debloquee)
 			{
 				GUI.color = new Color(1,1,1,0.7f);
-				GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.30f, coordinate/2, coordinate/2), gameData.textesInterfaces["MapNonDebloquee"].ToString(), Locked);
+				GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.30f, largeurColonne/2, largeurColonne/2), gameData.textesInterfaces["MapNonDebloquee"].ToString(), Locked);
 				GUI.color = Color.white;
 			}
 			else if(!map.Utilisee)
 			{
-				GUI.Label(new Rect(Screen.width*0.515f, Screen.height*0.4f, coordinate*0.3f, coordinate*0.3f), string.Empty, newShop);
+				GUI.Label(new Rect(Screen.width*0.515f, Screen.height*0.4f, largeurColonne*0.3f, largeurColonne*0.3f), string.Empty, newShop);
 			}
 			//flecheGauche
 			GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.73f, Screen.width*0.05f, Screen.height*0.0625f), string.Empty, flecheGauche);
@@ -1168,7 +1168,7 @@ public class MenuPrincipal : MonoBehaviour {
 				ChangeIndexMap(-1);
 			}
 			
-			GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.73f, coordinate, Screen.height*0.08f), (indexMap+1).ToString() + "/" + texturesMaps.Count.ToString(), styleTexte);
+			GUI.Label(new Rect(Screen.width*0.41f, Screen.height*0.73f, largeurColonne, Screen.height*0.08f), (indexMap+1).ToString() + "/" + texturesMaps.Count.ToString(), styleTexte);
 			
 			//flecheDroite
 			GUI.Label(new Rect(Screen.width*0.89f, Screen.height*0.73f, Screen.width*0.05f, Screen.height*0.0625f), string.Empty, flecheDroite);	
@@ -1178,17 +1178,17 @@ public class MenuPrincipal : MonoBehaviour {
 			}
 			
 			//Perso selection
-			GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.1458f, coordinate, Screen.height*0.67f), string.Empty, persoSelection);
+			GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.1458f, largeurColonne, Screen.height*0.67f), string.Empty, persoSelection);
 			
 			if(!gameData.GetPersoSaveByName(texturesPersos[indexPerso].name).Debloque)
 			{
 				GUI.color = new Color(1,1,1,0.7f);
-				GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.30f, coordinate/2, coordinate/2), gameData.textesInterfaces["PersoNonDebloque"].ToString(), Locked);
+				GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.30f, largeurColonne/2, largeurColonne/2), gameData.textesInterfaces["PersoNonDebloque"].ToString(), Locked);
 				GUI.color = Color.white;
 			}
 			else if(!perso.Utilise)
 			{
-				GUI.Label(new Rect(Screen.width*0.845f, Screen.height*0.4f, coordinate*0.3f, coordinate*0.3f), string.Empty, newShop);
+				GUI.Label(new Rect(Screen.width*0.845f, Screen.height*0.4f, largeurColonne*0.3f, largeurColonne*0.3f), string.Empty, newShop);
 			}
 			//flecheGauche
 			GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.73f, Screen.width*0.05f, Screen.height*0.0625f), string.Empty, flecheGauche);
@@ -1197,7 +1197,7 @@ public class MenuPrincipal : MonoBehaviour {
 				ChangeIndexPerso(-1);
 			}
 			
-			GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.73f, coordinate, Screen.height*0.08f), (indexPerso+1).ToString() + "/" + texturesPersos.Count.ToString(), styleTexte);
+			GUI.Label(new Rect(Screen.width*0.74f, Screen.height*0.73f, largeurColonne, Screen.height*0.08f), (indexPerso+1).ToString() + "/" + texturesPersos.Count.ToString(), styleTexte);
 			
 			// DialogOpen is checked after GUI.Button, so the button still takes the click while a
 			// popup is open; the start is only blocked.
@@ -1211,9 +1211,9 @@ public class MenuPrincipal : MonoBehaviour {
 					destMap = texturesMaps[indexMap].name;
 					nombreImages = 3;
 					// The map texture name serves as both the scene to load and the loading image.
-					paramemeters.type = GetTypePartieByName(texturesModes[indexMode].name);
-					paramemeters.perso = gameData.GetPersoSaveByName(texturesPersos[indexPerso].name);
-					paramemeters.partieTest = true;
+					parameters.type = GetTypePartieByName(texturesModes[indexMode].name);
+					parameters.perso = gameData.GetPersoSaveByName(texturesPersos[indexPerso].name);
+					parameters.partieTest = true;
 					
 					Charger(destMap, destImage, nombreImages);
 					
@@ -1224,9 +1224,9 @@ public class MenuPrincipal : MonoBehaviour {
 				}
 				else
 				{
-					GameObject boutonTest = Instantiate(Resources.Load("HUD/Popup")) as GameObject;
-					Popup pretest = boutonTest.GetComponent<Popup>();
-					pretest.Init(gameObject, gameData.textesInterfaces["ConditionsRequises"].ToString());
+					GameObject popupObjet = Instantiate(Resources.Load("HUD/Popup")) as GameObject;
+					Popup popup = popupObjet.GetComponent<Popup>();
+					popup.Init(gameObject, gameData.textesInterfaces["ConditionsRequises"].ToString());
 				}
 			}
 		
@@ -1237,7 +1237,7 @@ public class MenuPrincipal : MonoBehaviour {
 	void DrawMenuShop()
 	{
 		
-		float coordinate = Screen.width*0.21f;
+		float largeurCarte = Screen.width*0.21f;
 		
 		GUI.Label(new Rect(0, 0, Screen.width, Screen.height), string.Empty, fondShop);
 		
@@ -1247,12 +1247,12 @@ public class MenuPrincipal : MonoBehaviour {
 		{
 			for(int i=0;i<guiPosition.Count;i++)
 			{
-				GUI.BeginGroup(new Rect(guiPosition[i].x, guiPosition[i].y, coordinate, Screen.height*0.67f));
+				GUI.BeginGroup(new Rect(guiPosition[i].x, guiPosition[i].y, largeurCarte, Screen.height*0.67f));
 				
 				// Highlights the card of the currently equipped marker.
 				if(actualWeaponSelection[i].Nom == gameData.GetEquippedArme().Nom)
 				{
-					GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, selected);
+					GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, selected);
 				}
 				
 				string notoriete = gameData.textesInterfaces["Notoriete"].ToString();
@@ -1273,24 +1273,24 @@ public class MenuPrincipal : MonoBehaviour {
 					if(!marqueurSelected && actualWeaponSelection[i].ReputationNeeded <= gameData.joueur.Reputation && actualWeaponSelection[i].Cout <= gameData.joueur.Argent )
 					{
 						GUI.Label(new Rect(0, 0, Screen.height*0.300f, Screen.height*0.67f), string.Empty, shopElements[i]);
-						if(GUI.Button(new Rect(0, Screen.height*0.04f, coordinate, Screen.height*0.62f), string.Empty, emptyStyle) && !DialogOpen)
+						if(GUI.Button(new Rect(0, Screen.height*0.04f, largeurCarte, Screen.height*0.62f), string.Empty, emptyStyle) && !DialogOpen)
 						{
 							GameObject boutonTest = Instantiate(Resources.Load("HUD/Bouton-test")) as GameObject;
-							BoutonValidation pretest = boutonTest.GetComponent<BoutonValidation>();
+							BoutonValidation validation = boutonTest.GetComponent<BoutonValidation>();
 							// Purchase confirmation goes through a popup. ValiderAchatArme runs
 							// only when the player confirms, with the weapon name as the key.
-							pretest.Init(gameObject, ValiderAchatArme, actualWeaponSelection[i].Nom, gameData.textesInterfaces["ValidationAchat"].ToString() + actualWeaponSelection[i].Nom + " \n " + gameData.textesInterfaces["Pour"].ToString() + " " + actualWeaponSelection[i].Cout + " $ ?");
+							validation.Init(gameObject, ValiderAchatArme, actualWeaponSelection[i].Nom, gameData.textesInterfaces["ValidationAchat"].ToString() + actualWeaponSelection[i].Nom + " \n " + gameData.textesInterfaces["Pour"].ToString() + " " + actualWeaponSelection[i].Cout + " $ ?");
 						}
 					}
 					else
-						GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
+						GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
 					
 					
 					
 					if(actualWeaponSelection[i].ReputationNeeded > gameData.joueur.Reputation)
 					{
 						GUI.color = new Color(1,1,1,0.7f);
-						GUI.Label(new Rect(coordinate*0.1f, coordinate*0.55f, coordinate*0.8f, coordinate*0.8f), gameData.textesInterfaces["NotorieteInsuffisante"].ToString(), Locked);
+						GUI.Label(new Rect(largeurCarte*0.1f, largeurCarte*0.55f, largeurCarte*0.8f, largeurCarte*0.8f), gameData.textesInterfaces["NotorieteInsuffisante"].ToString(), Locked);
 						GUI.color = Color.white;
 					}
 					else
@@ -1298,7 +1298,7 @@ public class MenuPrincipal : MonoBehaviour {
 						if(actualWeaponSelection[i].Cout > gameData.joueur.Argent)
 						{
 							GUI.color = new Color(1,1,1,0.7f);
-							GUI.Label(new Rect(coordinate*0.1f, coordinate*0.55f, coordinate*0.8f, coordinate*0.8f), gameData.textesInterfaces["ArgentInsuffisant"].ToString(), Locked);
+							GUI.Label(new Rect(largeurCarte*0.1f, largeurCarte*0.55f, largeurCarte*0.8f, largeurCarte*0.8f), gameData.textesInterfaces["ArgentInsuffisant"].ToString(), Locked);
 							GUI.color = Color.white;
 						}
 						else
@@ -1313,17 +1313,17 @@ public class MenuPrincipal : MonoBehaviour {
 				{
 					if(!marqueurSelected)
 					{
-						GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
+						GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
 						if(GUI.Button(new Rect(0, Screen.height*0.04f, Screen.width*0.25f, Screen.height*0.62f), string.Empty, emptyStyle) && !DialogOpen)
 						{
 							GameObject boutonTest = Instantiate(Resources.Load("HUD/Bouton-test")) as GameObject;
-							BoutonValidation pretest = boutonTest.GetComponent<BoutonValidation>();
-							pretest.Init(gameObject, ValiderSelectionArme, actualWeaponSelection[i].Nom, gameData.textesInterfaces["ValidationEquiper"].ToString() +" "+ actualWeaponSelection[i].Nom + " ?");
+							BoutonValidation validation = boutonTest.GetComponent<BoutonValidation>();
+							validation.Init(gameObject, ValiderSelectionArme, actualWeaponSelection[i].Nom, gameData.textesInterfaces["ValidationEquiper"].ToString() +" "+ actualWeaponSelection[i].Nom + " ?");
 						}
 						
 					}
 					else
-						GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
+						GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
 					
 					if(!arme.Utilisee)
 					{
@@ -1354,11 +1354,11 @@ public class MenuPrincipal : MonoBehaviour {
 		{
 			for(int i=0;i<guiPosition.Count;i++)
 			{
-				GUI.BeginGroup(new Rect(guiPosition[i].x, guiPosition[i].y, coordinate, Screen.height*0.67f));
+				GUI.BeginGroup(new Rect(guiPosition[i].x, guiPosition[i].y, largeurCarte, Screen.height*0.67f));
 				
 				if(actualBilleSelection[i].Nom == gameData.GetEquippedBille().Nom)
 				{
-					GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, selected);
+					GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, selected);
 				}
 				
 				ProgressionEquipement bille = gameData.GetBilleSaveByName(actualBilleSelection[i].Nom);
@@ -1374,17 +1374,17 @@ public class MenuPrincipal : MonoBehaviour {
 					// here, unlike the Buy button below.
 					if(!marqueurSelected && ( actualBilleSelection[i].Cout < gameData.joueur.Argent || bille.Quantite > 0 ))
 					{
-						GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
-						if(GUI.Button(new Rect(0, 0.06f*Screen.height, coordinate, Screen.height*0.52f), string.Empty, emptyStyle) && !DialogOpen)
+						GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
+						if(GUI.Button(new Rect(0, 0.06f*Screen.height, largeurCarte, Screen.height*0.52f), string.Empty, emptyStyle) && !DialogOpen)
 						{
 							GameObject boutonTest = Instantiate(Resources.Load("HUD/Bouton-test")) as GameObject;
-							BoutonValidation pretest = boutonTest.GetComponent<BoutonValidation>();
-							pretest.Init(gameObject, ValiderSelectionBille, actualBilleSelection[i].Nom, gameData.textesInterfaces["ValidationEquiper"].ToString() + " " + actualBilleSelection[i].Nom + " ?");
+							BoutonValidation validation = boutonTest.GetComponent<BoutonValidation>();
+							validation.Init(gameObject, ValiderSelectionBille, actualBilleSelection[i].Nom, gameData.textesInterfaces["ValidationEquiper"].ToString() + " " + actualBilleSelection[i].Nom + " ?");
 						}
 					}
 					else
 					{
-						GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
+						GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
 					}
 					
 					
@@ -1395,8 +1395,8 @@ public class MenuPrincipal : MonoBehaviour {
 					else if(GUI.Button(new Rect(Screen.width*0.02f, Screen.height*0.598f, Screen.width*0.16f, 0.07f*Screen.height), gameData.textesInterfaces["Acheter"].ToString(), btnVide) && !DialogOpen)
 					{
 						GameObject boutonTest = Instantiate(Resources.Load("HUD/Bouton-test")) as GameObject;
-						BoutonValidation pretest = boutonTest.GetComponent<BoutonValidation>();
-						pretest.Init(gameObject, ValiderAchatBille, actualBilleSelection[i].Nom, gameData.textesInterfaces["ValidationAchatBilles"].ToString() + " \n" + actualBilleSelection[i].Nom + " \n " + gameData.textesInterfaces["Pour"].ToString() + " " + actualBilleSelection[i].Cout + " $ ?");
+						BoutonValidation validation = boutonTest.GetComponent<BoutonValidation>();
+						validation.Init(gameObject, ValiderAchatBille, actualBilleSelection[i].Nom, gameData.textesInterfaces["ValidationAchatBilles"].ToString() + " \n" + actualBilleSelection[i].Nom + " \n " + gameData.textesInterfaces["Pour"].ToString() + " " + actualBilleSelection[i].Cout + " $ ?");
 					}
 					if(!bille.Utilisee)
 					{
@@ -1405,9 +1405,9 @@ public class MenuPrincipal : MonoBehaviour {
 				}
 				else
 				{
-					GUI.Label(new Rect(0, 0, coordinate, Screen.height*0.67f), string.Empty, shopElements[i]);
+					GUI.Label(new Rect(0, 0, largeurCarte, Screen.height*0.67f), string.Empty, shopElements[i]);
 					GUI.color = new Color(1,1,1,0.7f);
-					GUI.Label(new Rect(coordinate*0.1f, coordinate*0.55f, coordinate*0.8f, coordinate*0.8f), gameData.textesInterfaces["NotorieteInsuffisante"].ToString(), Locked);
+					GUI.Label(new Rect(largeurCarte*0.1f, largeurCarte*0.55f, largeurCarte*0.8f, largeurCarte*0.8f), gameData.textesInterfaces["NotorieteInsuffisante"].ToString(), Locked);
 					GUI.color = Color.white;
 				}
 				GUI.Label(new Rect(Screen.width*0.0098f, 0.456f*Screen.height, 120, 20), gameData.textesInterfaces["Precision"].ToString(), styleTexteDescriptifArmes);
@@ -1471,10 +1471,10 @@ public class MenuPrincipal : MonoBehaviour {
 		// offset is 0.05w - 0.6625w, and the ratio there is -0.6125w / -0.6625w, which is about
 		// 0.92. With 3 items or fewer the divisor stays that of 4 items, so the cursor rests at
 		// XCurseurMin, and guiPosition[0] must exist or this line throws.
-		float coordonneBille = XCurseurMin + ((guiPosition[0].x - 0.05f*Screen.width)/(-Mathf.Max(1, guiPosition.Count-3)*(0.33125f*Screen.width)) ) * (XCurseurMax - XCurseurMin);
+		float positionCurseur = XCurseurMin + ((guiPosition[0].x - 0.05f*Screen.width)/(-Mathf.Max(1, guiPosition.Count-3)*(0.33125f*Screen.width)) ) * (XCurseurMax - XCurseurMin);
 		
 		//position curseur
-		GUI.Label(new Rect(coordonneBille, Screen.height*0.8f, Screen.width*0.04f, Screen.height*0.03f), string.Empty, curseur);
+		GUI.Label(new Rect(positionCurseur, Screen.height*0.8f, Screen.width*0.04f, Screen.height*0.03f), string.Empty, curseur);
 		
 	}
 	
@@ -1508,7 +1508,7 @@ public class MenuPrincipal : MonoBehaviour {
 			style.normal.background = texturesArmes[arme.Nom] as Texture2D;
 			shopElements.Add(style);
 			// Cards start 0.33125*width apart from 0.05*width: 0.05, 0.38125, 0.7125 and so on.
-			guiPosition.Add(new Vector3(coordonneLargeur, coordonneHauteur));
+			guiPosition.Add(new Vector2(coordonneLargeur, coordonneHauteur));
 			coordonneLargeur += 0.33125f*Screen.width;
 		}
 		
@@ -1538,7 +1538,7 @@ public class MenuPrincipal : MonoBehaviour {
 			GUIStyle style = new GUIStyle();
 			style.normal.background = texturesBilles[bille.Nom] as Texture2D;
 			shopElements.Add(style);
-			guiPosition.Add(new Vector3(coordonneLargeur, coordonneHauteur));
+			guiPosition.Add(new Vector2(coordonneLargeur, coordonneHauteur));
 			coordonneLargeur += 0.33125f*Screen.width;
 		}
 		
@@ -1618,16 +1618,16 @@ public class MenuPrincipal : MonoBehaviour {
 		gameData.SelectBille(billeName);
 	}
 	
-	public void ValiderAchatBille(string weaponName)
+	public void ValiderAchatBille(string billeName)
 	{
-		BilleData weaponToBuy = gameData.GetBilleDataByName(weaponName);
-		ProgressionEquipement weaponSave = gameData.GetBilleSaveByName(weaponName);
+		BilleData billeToBuy = gameData.GetBilleDataByName(billeName);
+		ProgressionEquipement billeSave = gameData.GetBilleSaveByName(billeName);
 		// Money is not checked again here either. The Buy button is only drawn when the cost is at
 		// most the player's money.
-		gameData.joueur.Argent -= weaponToBuy.Cout;
-		weaponSave.Debloquee = true;
+		gameData.joueur.Argent -= billeToBuy.Cout;
+		billeSave.Debloquee = true;
 		// Each purchase adds 500 marbles, which is the "500" label on the marble card.
-		weaponSave.Quantite += 500;
+		billeSave.Quantite += 500;
 		
 		StartCoroutine(gameData.SauvegarderXML());
 	}
