@@ -438,23 +438,23 @@ public class MainScriptPartie : MonoBehaviour
 
 	private void SpawnBot(Teams team, Transform startPosition)
 	{
-		GameObject bot = Instantiate(ModelBot, startPosition.position, Quaternion.identity) as GameObject;
-		Bots b = bot.GetComponent<Bots>();
-		b.botComportement = GetComportement();
-		b.startPosition = startPosition;
-		b.tag = team.ToString();
-		b.transform.GetChild(0).tag = team.ToString();
+		GameObject botGo = Instantiate(ModelBot, startPosition.position, Quaternion.identity) as GameObject;
+		Bots bot = botGo.GetComponent<Bots>();
+		bot.botComportement = GetComportement();
+		bot.startPosition = startPosition;
+		bot.tag = team.ToString();
+		bot.transform.GetChild(0).tag = team.ToString();
 
 		if (team == Teams.Team1)
 		{
-			joueursTeam1.Add(b.gameObject);
+			joueursTeam1.Add(bot.gameObject);
 		}
 		else
 		{
-			joueursTeam2.Add(b.gameObject);
+			joueursTeam2.Add(bot.gameObject);
 		}
 
-		b.Init(this, true);
+		bot.Init(this, true);
 	}
 
 	private void SuppressionBots()
@@ -966,8 +966,7 @@ public class MainScriptPartie : MonoBehaviour
 
 	public string[] GetScore()
 	{
-		string[] tab = new string[3] { nombreTouchesJoueur.ToString(), gainReputation.ToString(), tempsJeu };
-		return tab;
+		return new string[3] { nombreTouchesJoueur.ToString(), gainReputation.ToString(), tempsJeu };
 	}
 
 	private void GestionGUIEnJeu()
@@ -987,11 +986,11 @@ public class MainScriptPartie : MonoBehaviour
 
 				float marginBots = _width * 0.545f;
 
-				foreach (GameObject joueur in joueursTeam2)
+				foreach (GameObject botGo in joueursTeam2)
 				{
-					Bots b = joueur.GetComponent<Bots>();
+					Bots bot = botGo.GetComponent<Bots>();
 
-					if (b.Dead)
+					if (bot.Dead)
 					{
 						GUI.Label(new Rect(marginBots + i * _width * 0.15f, _height * 0.01f, _width * 0.14f, _width * 0.14f), string.Empty, styleBotPortraitOut);
 					}
@@ -1184,16 +1183,16 @@ public class MainScriptPartie : MonoBehaviour
 	{
 		if (modeJeu.Type == ModeJeuData.TypePartie.Overkill || modeJeu.Type == ModeJeuData.TypePartie.SurvivalFlag)
 		{
-			foreach (GameObject joueur in joueursTeam2)
+			foreach (GameObject botGo in joueursTeam2)
 			{
-				Bots b = joueur.GetComponent<Bots>();
+				Bots bot = botGo.GetComponent<Bots>();
 				// Time.fixedTime stops advancing while Time.timeScale is 0, so the pause menu also
 				// holds off respawns.
-				if (b.Dead && b.DeadTime > 0 && Time.fixedTime - b.DeadTime > modeJeu.dureeRespawnBot)
+				if (bot.Dead && bot.DeadTime > 0 && Time.fixedTime - bot.DeadTime > modeJeu.dureeRespawnBot)
 				{
-					b.SetParameters();
-					b.DeadTime = 0f;
-					b.Dead = false;
+					bot.SetParameters();
+					bot.DeadTime = 0f;
+					bot.Dead = false;
 				}
 			}
 		}
