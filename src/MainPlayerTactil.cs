@@ -185,12 +185,12 @@ public class MainPlayerTactil : MonoBehaviour {
             prompteur = _text.GetComponent<TexteInGame>();
         }
         
-        GameObject _repop=GameObject.Find("Reload");
-        if(_repop==null){
+        GameObject _reload=GameObject.Find("Reload");
+        if(_reload==null){
             reloadMessage = ((GameObject)GameObject.Instantiate(Resources.Load("HUD/Reload"))).GetComponent<TexteInGame>();
             reloadMessage.name = "Reload";
         }else{
-            reloadMessage = _repop.GetComponent<TexteInGame>();
+            reloadMessage = _reload.GetComponent<TexteInGame>();
             // An existing Reload prompt is reused and stopped so it starts hidden.
             reloadMessage.Stop();
         }
@@ -306,8 +306,7 @@ public class MainPlayerTactil : MonoBehaviour {
         {
             GameObject tg_obj = Instantiate(ModelesCondensation[i]) as GameObject;
             // Each condensation overlay covers the whole screen, centred on its GUITexture anchor.
-            Rect pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2, Screen.width, Screen.height);
-            tg_obj.guiTexture.pixelInset = pixelInset;
+            tg_obj.guiTexture.pixelInset = new Rect(-Screen.width / 2, -Screen.height / 2, Screen.width, Screen.height);
             condensation[i] = tg_obj.GetComponent<GUIScript>();
         }
     }
@@ -768,12 +767,12 @@ public class MainPlayerTactil : MonoBehaviour {
                 ChangeGameObject(child, false);
         }
 
-        Transform LoaderNextWeapon = null;
+        Transform armeGauche = null;
         foreach(Transform child in WeaponsLeft)
         {
             if (child.name == data.Model)
             {
-                LoaderNextWeapon = child;
+                armeGauche = child;
                 ChangeGameObject(child, true);
             }
             else
@@ -789,8 +788,8 @@ public class MainPlayerTactil : MonoBehaviour {
 
         // Two-barrel weapons take their second barrel from the matching model in the left hand.
         if(ScriptArme.typeAnim == ScriptArmes.TypeAnimArme.Double || ScriptArme.typeAnim == ScriptArmes.TypeAnimArme.Lapin){
-            if(LoaderNextWeapon!=null){
-                CanonSecondaire = LoaderNextWeapon.FindChild("Canon");
+            if(armeGauche!=null){
+                CanonSecondaire = armeGauche.FindChild("Canon");
             }
         }
     }
@@ -815,21 +814,21 @@ public class MainPlayerTactil : MonoBehaviour {
         }
     }
 
-    public void ChangerBilles(BilleData _Projectile, bool tirInit = false)
+    public void ChangerBilles(BilleData data, bool tirInit = false)
     {
-        dataBilles = _Projectile;
+        dataBilles = data;
         // The ball prefab is loaded from Resources by model name, and its precision is overwritten
         // by the data.
-        Projectile = ((GameObject)Resources.Load("Billes/" + _Projectile.Model)).transform;
+        Projectile = ((GameObject)Resources.Load("Billes/" + data.Model)).transform;
         ScriptBille = Projectile.GetComponent<ScriptBille>();
-        ScriptBille.precision = _Projectile.Precision;
+        ScriptBille.precision = data.Precision;
 
-        MainScript.equipedBilles = MainScript.gameData.GetBilleSaveByName(_Projectile.Nom);
+        MainScript.equipedBilles = MainScript.gameData.GetBilleSaveByName(data.Nom);
         StyleFondMunitions.normal.background = (Texture2D)Resources.Load("HUD/InGame/Reload/" + dataBilles.Model+"_inter");
 
         // The same splat material, picked per ball model, is used for scenery and for bots.
-        i_decalType.i_material = (Material)Resources.Load("Billes/Impacts/SplatImpact_" + _Projectile.Model);
-        i_blood.i_material = (Material)Resources.Load("Billes/Impacts/SplatImpact_" + _Projectile.Model);
+        i_decalType.i_material = (Material)Resources.Load("Billes/Impacts/SplatImpact_" + data.Model);
+        i_blood.i_material = (Material)Resources.Load("Billes/Impacts/SplatImpact_" + data.Model);
 
         ParticleAnimator tg_animParticle = EclaboussureModel.GetComponent<ParticleAnimator>();
         Color[] tabColors = tg_animParticle.colorAnimation;
@@ -886,8 +885,8 @@ public class MainPlayerTactil : MonoBehaviour {
         {
             Arme.audio.PlayOneShot(sonTir);
 
-            GameObject tg_decal = (GameObject)Instantiate(EclaboussureModel, _canon.position, _canon.rotation);
-            tg_decal.transform.parent = Arme.transform;
+            GameObject tg_eclaboussure = (GameObject)Instantiate(EclaboussureModel, _canon.position, _canon.rotation);
+            tg_eclaboussure.transform.parent = Arme.transform;
 
             // The combined precision is floored at 0.1, which caps the spread at ±5 degrees on
             // each axis (0.5 / 0.1). For example, a total of 1 gives ±0.5 degrees and a total of 2
@@ -928,8 +927,7 @@ public class MainPlayerTactil : MonoBehaviour {
                     {
 
 						prompteur.SetTexte("Hit");
-                        Bots tg_Bot = tg_Hit.GetComponent<Bots>();
-                        tg_Bot.Toucher(transform);
+                        tg_Hit.GetComponent<Bots>().Toucher(transform);
                         //utilisation de la skin pour temoins de tirs
 
                         if (GameData.GetInstance().isHD)
@@ -967,13 +965,11 @@ public class MainPlayerTactil : MonoBehaviour {
         {
             Ray ray = cam.ViewportPointToRay(new Vector3(positionViseur.x, 1 - positionViseur.y, 0));
 
-            Vector3 direction = ray.direction;
-
             RaycastHit hit;
 
             int layerMask = 1 << LayerMask.NameToLayer("Obstacle") | 1 << LayerMask.NameToLayer("MainBot") | 1 << LayerMask.NameToLayer("Shoot") | 1 << LayerMask.NameToLayer("Niveau1");
             Transform tg_Hit = null;
-            if (Physics.Raycast(new Ray(ray.origin, direction), out hit, 999, layerMask))
+            if (Physics.Raycast(new Ray(ray.origin, ray.direction), out hit, 999, layerMask))
             {
                 tg_Hit = hit.transform.root;
                 //Si on touche un bot
@@ -994,9 +990,9 @@ public class MainPlayerTactil : MonoBehaviour {
         }
     }
 
-    private void SkinDecal(RaycastHit point,GameObject objWithSkin)
+    private void SkinDecal(RaycastHit hit,GameObject objWithSkin)
     {
-        Mesh _mesh = DecalCreator.CreateDecalMesh(i_blood, point.point, -point.normal, objWithSkin, Vector3.zero);
+        Mesh _mesh = DecalCreator.CreateDecalMesh(i_blood, hit.point, -hit.normal, objWithSkin, Vector3.zero);
         DecalCreator.CreateDynamicSkinnedDecal(_mesh, objWithSkin, i_blood, null);
     }
 
@@ -1205,10 +1201,8 @@ public class MainPlayerTactil : MonoBehaviour {
 
                 Transform tg_Hit = hit.transform;
 
-                float TempsEcoule = Vector3.Distance(this.transform.position, tg_Hit.transform.position);
                 layerMask = 1 << LayerMask.NameToLayer("Obstacle") | 1 << LayerMask.NameToLayer("Ground") 
                     | 1 << LayerMask.NameToLayer("Niveau1") | 1 << LayerMask.NameToLayer("Shoot");
-                Vector3 rd = tg_Hit.root.GetComponent<Bots>().Tete.transform.position - ray.origin;
                 // The crosshair is pulled only when nothing solid lies between the camera and the
                 // bot's head.
                 if (!Physics.Linecast(ray.origin, tg_Hit.root.GetComponent<Bots>().Tete.transform.position, out hit, layerMask))
@@ -1269,18 +1263,18 @@ public class MainPlayerTactil : MonoBehaviour {
             {
                 Bots tg_bot = bot.GetComponent<Bots>();
 
-                Texture2D tag = null;
+                Texture2D icone = null;
                 if (tg_bot.botComportement.Type == Comportement.TypeComportement.Agressif)
                 {
-                    tag = agressif;
+                    icone = agressif;
                 }
                 else if (tg_bot.botComportement.Type == Comportement.TypeComportement.Defensif)
                 {
-                    tag = defensif;
+                    icone = defensif;
                 }
                 else
                 {
-                    tag = equilibre;
+                    icone = equilibre;
                 }
                 float distance = Vector3.Distance(bot.transform.position, this.transform.position);
                 // The marker size is 250/distance, clamped to 10..50 px. For example, at 10 m it
@@ -1296,7 +1290,7 @@ public class MainPlayerTactil : MonoBehaviour {
                 }
                 else { 
                     
-                    GUI.Label(new Rect(onScreenVector.x - (size / 2), Screen.height - (onScreenVector.y + height), size, size), tag);
+                    GUI.Label(new Rect(onScreenVector.x - (size / 2), Screen.height - (onScreenVector.y + height), size, size), icone);
                 }
             }
         }
