@@ -85,8 +85,6 @@ public class Bots : MonoBehaviour {
 
   GameObject modelScore;
 
-  static Dictionary<string, int> bb;
-
   // Use this for initialization
   void Start () {
     modelScore = Resources.Load("Prefabs/Score") as GameObject;
@@ -151,8 +149,8 @@ public class Bots : MonoBehaviour {
     angleRegardHB = Mathf.LerpAngle(angleRegardHB, 0, Time.deltaTime * 3);
 
     if (!Dead && MainScript.partieLancee && CibleActuelle != null && !rechargement) {
-      Vector3 winkOffset = new Vector3(0f, 0.8f, 0f);
-      Vector3 targetPos = CibleActuelle.transform.position + winkOffset;
+      Vector3 headOffset = new Vector3(0f, 0.8f, 0f);
+      Vector3 targetPos = CibleActuelle.transform.position + headOffset;
       if (CibleActuelle.gameObject.layer == LayerMask.NameToLayer("MainBot")) {
         targetPos = CibleActuelle.GetComponent<Bots>().Tete.transform.position;
       }
@@ -406,8 +404,8 @@ public class Bots : MonoBehaviour {
         Debug.Log("Tir - Duree : " + DureeTir);
         // Relies on CouvertCible being set, since Couvert is only raised on arrival at a non-null
         // cover.
-        ScriptCouvert.PosteTir Tireur = CouvertCible.ChoisirAngleTir(transform.position);
-        switch (Tireur) {
+        ScriptCouvert.PosteTir posteTir = CouvertCible.ChoisirAngleTir(transform.position);
+        switch (posteTir) {
           case ScriptCouvert.PosteTir.Haut :
             Tir = AngleTir.Haut;
             break;
@@ -465,9 +463,7 @@ public class Bots : MonoBehaviour {
     GameObject ennemi = GetNearestEnnemi();
     // GetNearestEnnemi falls back to the first enemy, so when all enemies are dead this measures
     // the distance to a dead one.
-    Transform ennemiTransform = ennemi.transform;
-
-    if (Vector3.Distance(transform.position, ennemiTransform.position) < 20.0f) {
+    if (Vector3.Distance(transform.position, ennemi.transform.position) < 20.0f) {
       ennemiAlentour = true;
     } else {
       ennemiAlentour = false;
@@ -577,9 +573,9 @@ public class Bots : MonoBehaviour {
     System.Collections.ArrayList tabCouvert = new System.Collections.ArrayList();
     System.Collections.ArrayList tabDistance = new System.Collections.ArrayList();
     ScriptCouvert _ScriptCouvert = null;
-    Vector3 Cible = transform.position;
+    Vector3 pointDepart = transform.position;
     if (CouvertCible != null) {
-      Cible = CouvertCible.transform.position;
+      pointDepart = CouvertCible.transform.position;
     }
     ScriptCouvert ancienCouvert = CouvertCible;
 
@@ -595,7 +591,7 @@ public class Bots : MonoBehaviour {
 
     // When proximite is set, only covers closer to the objective than the current cover (or the
     // bot) are accepted.
-    float distBuZero = Vector3.Distance(Cible, destination);
+    float distanceDepart = Vector3.Distance(pointDepart, destination);
 
     for (int i = 0; i < Couverts.Length; i++) {
       _ScriptCouvert = Couverts[i].transform.GetComponent<ScriptCouvert>();
@@ -605,7 +601,7 @@ public class Bots : MonoBehaviour {
       // CouvertCible is already null after LeaveCover, so this comparison excludes nothing.
       if (!_ScriptCouvert.Equals(CouvertCible)) {
         if (!_ScriptCouvert.Occupe) {
-          if (!proximite || distanceCouvert < distBuZero) {
+          if (!proximite || distanceCouvert < distanceDepart) {
             // Covers within 3 units of the bot are skipped, so a move always goes somewhere new.
             if (distDuRobot > 3) {
               if (BotAmi) {
@@ -627,8 +623,7 @@ public class Bots : MonoBehaviour {
       // Random.Range excludes its max, so with temerite 0 or 1 the nearest cover is always taken.
       int temerite = Mathf.Min(botComportement.Temerite, tabCouvert.Count - 1);
       int index = Random.Range(0, temerite);
-      ScriptCouvert outCouvert = tabCouvert[index] as ScriptCouvert;
-      return outCouvert;
+      return tabCouvert[index] as ScriptCouvert;
     } else if (ancienCouvert != null) {
       Debug.Log("Cherche nouveau couvert");
       return ancienCouvert;
@@ -703,28 +698,28 @@ public class Bots : MonoBehaviour {
           hitPos = Cible.GetComponent<Bots>().Tete.transform.position;
         }
 
-        Vector3 Vecteur1 = hitPos - Canon.position;
-        // Vecteur2 and Vecteur3 are both perpendicular to the aim, giving two axes for the yaw and
+        Vector3 aimDirection = hitPos - Canon.position;
+        // pitchAxis and yawAxis are both perpendicular to the aim, giving two axes for the yaw and
         // pitch jitter. The aim must not be vertical, or the cross product is zero.
-        Vector3 Vecteur2 = Vector3.Cross(Vecteur1, new Vector3(0, 1, 0));
-        Vector3 Vecteur3 = Vector3.Cross(Vecteur1, Vecteur2);
+        Vector3 pitchAxis = Vector3.Cross(aimDirection, new Vector3(0, 1, 0));
+        Vector3 yawAxis = Vector3.Cross(aimDirection, pitchAxis);
 
         float HorizontalAngle = Random.Range(-angleDeviation / Precision, angleDeviation / Precision);
-        Quaternion HorizontalRotation = Quaternion.AngleAxis(HorizontalAngle, Vecteur3);
+        Quaternion HorizontalRotation = Quaternion.AngleAxis(HorizontalAngle, yawAxis);
 
         float VerticalAngle = Random.Range(-angleDeviation / Precision, angleDeviation / Precision);
-        Quaternion VerticalRotation = Quaternion.AngleAxis(VerticalAngle, Vecteur2);
+        Quaternion VerticalRotation = Quaternion.AngleAxis(VerticalAngle, pitchAxis);
 
         // Si on est trop proche on peut pas faire gaffe a notre visée
         if (Vector3.Distance(hitPos, Canon.position) > 2.0f) {
-          Vecteur1 = HorizontalRotation * VerticalRotation * Vecteur1;
+          aimDirection = HorizontalRotation * VerticalRotation * aimDirection;
         }
           
-        Debug.DrawRay(Canon.position, Vecteur1, Color.blue);
+        Debug.DrawRay(Canon.position, aimDirection, Color.blue);
 
         RaycastHit hit;
         int mask = 1 << LayerMask.NameToLayer("Obstacle") | 1 << LayerMask.NameToLayer("Shoot") | 1 << LayerMask.NameToLayer("MainBot") | 1 << LayerMask.NameToLayer("Player") | 1 << LayerMask.NameToLayer("Niveau1");
-        if (Physics.Raycast(new Ray(Canon.position, Vecteur1), out hit, 999, mask)) {
+        if (Physics.Raycast(new Ray(Canon.position, aimDirection), out hit, 999, mask)) {
           Transform _tr = hit.transform.root;
           AudioSource.PlayClipAtPoint(sonImpact,hit.point);
           // Hits on an object with the shooter's own tag do no damage. The impact sound still
@@ -787,9 +782,9 @@ public class Bots : MonoBehaviour {
         MainScript.PersoTouche(transform.tag, false, false);
       }
 
-      GameObject bOut = Instantiate(modelScore,Tete.position, Quaternion.identity) as GameObject ;
+      GameObject score = Instantiate(modelScore,Tete.position, Quaternion.identity) as GameObject ;
 
-      bOut.GetComponent<BillboardScore>().texte = MainScript.modeJeu.gainArgentElimination.ToString() ;
+      score.GetComponent<BillboardScore>().texte = MainScript.modeJeu.gainArgentElimination.ToString() ;
 
     }
     Dead = true;
@@ -828,16 +823,16 @@ public class Bots : MonoBehaviour {
   void GestionAnimations() {
     // This compares squared speed. Above 10 (about 3.2 units per second) the bot runs, and the run
     // clip speed scales with it.
-    float speed = navAgent.velocity.sqrMagnitude;
-    if (speed > 10.0f && !Dead) {
-      animation["Run_Bot"].speed = speed / 22;
+    float sqrSpeed = navAgent.velocity.sqrMagnitude;
+    if (sqrSpeed > 10.0f && !Dead) {
+      animation["Run_Bot"].speed = sqrSpeed / 22;
       animation.CrossFade("Run_Bot");
 
       if (!audio.isPlaying) {
         audio.clip = sonMarche;
         audio.Play();
       }
-    } else if (speed > 1.0f) {
+    } else if (sqrSpeed > 1.0f) {
       animation.CrossFade("Walk_Bot");
     } else {
       animation.CrossFade("Idel_Bot");
