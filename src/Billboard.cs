@@ -71,9 +71,9 @@ public class Billboard : MonoBehaviour
 			}
 			
 			screenPos = currentCam.WorldToScreenPoint(transform.position);
-			Vector3 TempPos = currentCam.WorldToViewportPoint(transform.position);
+			Vector3 viewportPos = currentCam.WorldToViewportPoint(transform.position);
 			// Visible only when it is inside the viewport and in front of the camera (z > 0).
-			if(TempPos.x>0 && TempPos.x<1 && TempPos.y>0 && TempPos.y <1 && TempPos.z>0)
+			if(viewportPos.x>0 && viewportPos.x<1 && viewportPos.y>0 && viewportPos.y <1 && viewportPos.z>0)
 			{
 				inFieldOfView = true;
 			}

@@ -74,9 +74,7 @@ public class CameraControler : MonoBehaviour {
 		{
 			if(transform.position != Destination)
 			{
-				Vector3 NewPosition = Vector3.MoveTowards(transform.position,Destination,Time.deltaTime*vitesseTranslationMax);
-					
-				transform.position = NewPosition;
+				transform.position = Vector3.MoveTowards(transform.position,Destination,Time.deltaTime*vitesseTranslationMax);
 			}
 			if(transform.eulerAngles.y != DestinationAngleY || transform.eulerAngles.x != DestinationAngleX)
 			{
@@ -124,14 +122,14 @@ public class CameraControler : MonoBehaviour {
 			Arrive= false;
 			DecalageX = 0;
 			DecalageY = 0;
-			GameObject Destinat = GameObject.Find(destination);
+			GameObject objetDestination = GameObject.Find(destination);
 			
-			destScript = Destinat.GetComponent<DestinationCamera>();
+			destScript = objetDestination.GetComponent<DestinationCamera>();
 			
 			print(destination);
-			Destination = Destinat.transform.position;
+			Destination = objetDestination.transform.position;
 			
-			Vector3 RotationEuler = Destinat.transform.eulerAngles;
+			Vector3 RotationEuler = objetDestination.transform.eulerAngles;
 			// A LerpAngle factor above 1 is clamped to 1, so this gives the target yaw expressed
 			// next to the current one for the shortest turn.
 			DestinationAngleY = Mathf.LerpAngle(transform.eulerAngles.y,RotationEuler.y,10000);

@@ -70,13 +70,13 @@ public class Chargement : MonoBehaviour
 		}
 	}
 	
-	public void Charger(string lvl,string _nomImage,int numb,int _parametre = 0)
+	public void Charger(string lvl,string _nomImage,int nombreImages,int _parametre = 0)
 	{
 		parametre = _parametre;
 		nomImage = _nomImage;
-		// Picks an image from 1 to numb as two digits, for example numb 3 gives name_01 to
+		// Picks an image from 1 to nombreImages as two digits, for example nombreImages 3 gives name_01 to
 		// name_03.
-		fondChargement.normal.background = Resources.Load("HUD/Chargement/"+nomImage+"_"+Random.Range(1,numb+1).ToString("00")) as Texture2D;
+		fondChargement.normal.background = Resources.Load("HUD/Chargement/"+nomImage+"_"+Random.Range(1,nombreImages+1).ToString("00")) as Texture2D;
 		
 		sceneToLoad = lvl;
 		loading = true;

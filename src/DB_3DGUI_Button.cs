@@ -118,8 +118,7 @@ public class DB_3DGUI_Button : MonoBehaviour {
 			{
 				if(touch.phase == TouchPhase.Began || (clickContinue && (touch.phase == TouchPhase.Stationary || touch.phase == TouchPhase.Moved)))
 				{
-					Vector2 touchPos = touch.position;
-					if(OnButton(touchPos))
+					if(OnButton(touch.position))
 					{
 						clicked = true;
 						if(touch.phase == TouchPhase.Began)

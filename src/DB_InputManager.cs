@@ -11,7 +11,7 @@ public class DB_InputManager : MonoBehaviour {
 	
 	public static DB_InputManager Instance;
 	
-	public delegate void ClickEvent(Vector3 _ScreePosition);
+	public delegate void ClickEvent(Vector3 _screenPosition);
 
 	private bool locked;
 

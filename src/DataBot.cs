@@ -26,7 +26,7 @@ public class Comportement : ScriptableObject {
 	/// device's locale; float.Parse and int.Parse throw on text that is not a number.
 	/// </summary>
 	public void Init(string _Type, string _Sortie, string _TirACouvert, string _Immobile, string _CourseACouvert, string _CourseSurCible, string _SautATerre, string _Temerite){
-		Type = GetType(_Type);
+		Type = GetTypeComportement(_Type);
 		Sortie = float.Parse(_Sortie, CultureInfo.InvariantCulture);
 		TirACouvert = float.Parse(_TirACouvert, CultureInfo.InvariantCulture);
 		Immobile = float.Parse(_Immobile, CultureInfo.InvariantCulture);
@@ -38,7 +38,7 @@ public class Comportement : ScriptableObject {
 	/// <summary>
 	/// Any name other than Agressif or Defensif, including a misspelt one, falls back to Equilibre.
 	/// </summary>
-	TypeComportement GetType(string _type){
+	TypeComportement GetTypeComportement(string _type){
 		if(_type == "Agressif"){
 			return TypeComportement.Agressif;
 		}else if(_type == "Defensif"){

@@ -104,7 +104,7 @@ public class FacebookMain : MonoBehaviour {
 	IEnumerator AskForUserToken()
 	{
 		// Start by opening up the webbrowser at Facebook Authentication URL with the redirection URI specified
-		                Application.OpenURL("https://www.facebook.com/dialog/oauth?client_id=" + WWW.EscapeURL(ApplicationID.ToString()) + "&redirect_uri=" + WWW.EscapeURL(RedirectionURL) + "&scope=publish_actions&state="+WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier.ToString())+"AskForCode");
+		                Application.OpenURL("https://www.facebook.com/dialog/oauth?client_id=" + WWW.EscapeURL(ApplicationID) + "&redirect_uri=" + WWW.EscapeURL(RedirectionURL) + "&scope=publish_actions&state="+WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier)+"AskForCode");
             
 		// Polls after a fixed 3 seconds. If login is not finished by then, the reply fails to
 		// parse and the panel reappears.
@@ -131,8 +131,7 @@ public class FacebookMain : MonoBehaviour {
 			newDoc.LoadXml(answer);
 
 			XmlNodeList nodes = newDoc.GetElementsByTagName("Reponse");
-			string code = nodes[0].Attributes["code"].Value;
-			savedCode = code;
+			savedCode = nodes[0].Attributes["code"].Value;
 			StartCoroutine(ValidationUserToken());
 		}
 		catch

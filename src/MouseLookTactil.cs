@@ -113,8 +113,8 @@ public class MouseLookTactil : MonoBehaviour {
 	private void GestionRotation()
 	{
 			// DeplacementDoigt is written from outside, as the finger movement for this frame.
-			float RotationX = DeplacementDoigt.x;
-			float RotationY = DeplacementDoigt.y;
+			float deplacementX = DeplacementDoigt.x;
+			float deplacementY = DeplacementDoigt.y;
 			
 		float Coef= 1;
 		if(Aim)
@@ -125,12 +125,12 @@ public class MouseLookTactil : MonoBehaviour {
 			
 			// Aiming cuts sensitivity to a fifth. The *100/10 is a factor of 10, so with
 			// sensitivity 15 and deltaTime 0.02 one unit of finger movement gives 3 degrees.
-			float rotationX  = transform.localEulerAngles.y + RotationX *sensitivityX*Coef*Time.deltaTime*100/10;
+			float rotationX  = transform.localEulerAngles.y + deplacementX *sensitivityX*Coef*Time.deltaTime*100/10;
 			
 			transform.localEulerAngles = new Vector3(0,rotationX,0);
 			
 			// Subtracted, so moving the finger up lowers rotationY, which looks up.
-			rotationY -= RotationY*sensitivityY*Coef*Time.deltaTime*100/10;
+			rotationY -= deplacementY*sensitivityY*Coef*Time.deltaTime*100/10;
 			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
 			
 			cameraJoueur.transform.localEulerAngles = new Vector3(rotationY,0,0);

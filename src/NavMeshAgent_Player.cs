@@ -182,9 +182,9 @@ public class NavMeshAgent_Player : MonoBehaviour
 		SetCameraAltitude(hauteurActuelle - vitesseVariationHauteur * Time.deltaTime);
 	}
 	
-	public float GetHauteurActuelle(bool inch)
+	public float GetHauteurActuelle(bool enPieds)
 	{
-		if(inch)
+		if(enPieds)
 		{
 			// This multiplies by 100 and divides by 30.48. For example, 1.8 gives about 5.91.
 			return hauteurActuelle * 100 / 30.48f;

@@ -118,8 +118,8 @@ public class OnlineXMLManager : MonoBehaviour {
         XmlNodeList _LevelList = _XMLdoc.GetElementsByTagName("Level"); // On récupère la liste des niveaux
         for (int i = 0; i<_LevelList.Count; i++) // Pour chaque niveau
         { 
-             XmlNode _Online = _LevelList[i]; // On récupère l'information contenu dans le {Level}
-             OnlineLevelData _level = new OnlineLevelData(_Online.Attributes["Name"].Value, _Online.Attributes["Version"].Value, _Online.Attributes["URL"].Value); // On crée un élément de la classe OnlineLevelData
+             XmlNode _levelNode = _LevelList[i]; // On récupère l'information contenu dans le {Level}
+             OnlineLevelData _level = new OnlineLevelData(_levelNode.Attributes["Name"].Value, _levelNode.Attributes["Version"].Value, _levelNode.Attributes["URL"].Value); // On crée un élément de la classe OnlineLevelData
              onlineMaps.Add(_level); // On ajoute le niveau a la liste des niveaux
         }
 		

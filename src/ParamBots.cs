@@ -36,8 +36,8 @@ public class ParamBots : MonoBehaviour {
 	/// </summary>
 	public static ParamBots GetInstance(){
 		if(Instance == null){
-			GameObject paramBotPrefab = Instantiate(Resources.Load("Prefabs/ParameterBots")) as GameObject;
-			Instance = paramBotPrefab.GetComponent<ParamBots>();
+			GameObject paramBotObject = Instantiate(Resources.Load("Prefabs/ParameterBots")) as GameObject;
+			Instance = paramBotObject.GetComponent<ParamBots>();
 		}
 		return Instance;
 	}

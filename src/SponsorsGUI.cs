@@ -62,26 +62,26 @@ public class SponsorsGUI : MonoBehaviour
 		
 		
 		//GROUPES		
-		float xGroup = Screen.width * conteneurRect.width;
-		float yGroup = Screen.height * conteneurRect.height;	
+		float largeurConteneur = Screen.width * conteneurRect.width;
+		float hauteurConteneur = Screen.height * conteneurRect.height;	
 		// Child Rects are relative to this group; every BeginGroup needs its matching EndGroup.
-		GUI.BeginGroup(new Rect(Screen.width * conteneurRect.x, Screen.height * conteneurRect.y, xGroup, yGroup));	
+		GUI.BeginGroup(new Rect(Screen.width * conteneurRect.x, Screen.height * conteneurRect.y, largeurConteneur, hauteurConteneur));	
 		for(int i=0;i<sponsors.Count;i++)
 		{
 			Sponsor sponsor = sponsors[i];
 			
-			float tailleX = xGroup * groupSize.x ;
-			float tailleY = yGroup * groupSize.y;
+			float tailleX = largeurConteneur * groupSize.x ;
+			float tailleY = hauteurConteneur * groupSize.y;
 			
 			// Row i starts at i times (row height + gap) of the container: groupSize.y 0.15 and
 			// gap 0.05 put row 2 at 0.4.
-			GUI.BeginGroup(new Rect(0, i * yGroup * (groupSize.y + ecartEntreGroupes), tailleX, tailleY));
+			GUI.BeginGroup(new Rect(0, i * hauteurConteneur * (groupSize.y + ecartEntreGroupes), tailleX, tailleY));
 			
 			//Logo
 			GUI.Label(new Rect(0,0,tailleY,tailleY),string.Empty, sponsor.Logo);		    
 			
 			//URL
-			if(GUI.Button(new Rect(tailleY + (xGroup*0.05f), 0, tailleX * largeurURL, tailleY), sponsor.siteURL, styleTexte))
+			if(GUI.Button(new Rect(tailleY + (largeurConteneur*0.05f), 0, tailleX * largeurURL, tailleY), sponsor.siteURL, styleTexte))
 			{
 				Application.OpenURL(sponsor.siteURL);
 			}
@@ -91,7 +91,7 @@ public class SponsorsGUI : MonoBehaviour
 			{
 				// Social icons sit at fixed container-width fractions, half the row height,
 				// vertically centred.
-				if(GUI.Button(new Rect(xGroup*0.71f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoFacebook))
+				if(GUI.Button(new Rect(largeurConteneur*0.71f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoFacebook))
 				{
 					Application.OpenURL(sponsor.facebookURL);
 				}
@@ -99,7 +99,7 @@ public class SponsorsGUI : MonoBehaviour
 			//TWITTER
 			if(sponsor.twitterURL != string.Empty)
 			{
-				if(GUI.Button(new Rect(xGroup*0.785f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoTwitter))
+				if(GUI.Button(new Rect(largeurConteneur*0.785f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoTwitter))
 				{
 					Application.OpenURL(sponsor.twitterURL);
 				}
@@ -107,7 +107,7 @@ public class SponsorsGUI : MonoBehaviour
 			//YOUTUBE
 			if(sponsor.youtubeURL != string.Empty)
 			{
-				if(GUI.Button(new Rect(xGroup*0.86f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoYouTube))
+				if(GUI.Button(new Rect(largeurConteneur*0.86f, tailleY*0.25f, tailleY*0.5f,tailleY*0.5f), string.Empty, logoYouTube))
 				{
 					Application.OpenURL(sponsor.youtubeURL);
 				}
