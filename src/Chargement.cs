@@ -22,7 +22,7 @@ public class Chargement : MonoBehaviour
 	public string sceneToLoad;
 	public string nomImage;
 	public string sceneTemp;
-	public int parametre=1;
+	public int parametre=LoadingProfil.Player1;
 	void Awake()
 	{
 		DontDestroyOnLoad(gameObject);

@@ -68,8 +68,7 @@ public class Gyroscopie : MonoBehaviour {
 	void Update () {
 		if(gyroActive && isGyroAvailable && !lockGyro)
 		{
-			Quaternion quaternion = gyro.attitude * rotFix;
-			transform.localRotation = quaternion;
+			transform.localRotation = gyro.attitude * rotFix;
 		}
 	}
 }
