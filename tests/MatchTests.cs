@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The match jobs (issue 5, 1..8) through the player's scenes, with the taps and drags a user would make.</summary>
+/// <summary>The matches through the player's scenes, with the taps and drags a user would make.</summary>
 public class MatchTests
 {
 	/// <summary>David's mission from the menu: the field, David's card, Start; waits for the countdown when asked.</summary>
@@ -200,7 +200,7 @@ public class MatchTests
 			for (int i = 0; i < 30 && !host.Shows("Defeat"); i++) Walk(host, 1);
 			host.Wait(2.5f);
 			Assert.True(host.Shows("defaite") && host.Shows("Defeat") && host.Shows("Outs : 1"));
-			// A lost round earns no goal, so no goal money (the won round's goal was kept: F3).
+			// A lost round earns no goal, so no goal money; the won round's money is kept.
 			Assert.True(host.Shows("Goals : 0") && host.Shows("Money earned : 0"));
 			Assert.Contains("Argent=\"130\"", host.Save());
 			Assert.Contains("NbrPartie=\"2\" NbrGagnees=\"1\"", host.Save());
@@ -458,7 +458,7 @@ public class MatchTests
 		}
 	}
 
-	/// <summary>F2: Restart gave the new player hidden controls while the step count went on; the old dialogue box, flag and look flags stayed.</summary>
+	/// <summary>Restarted from the pause menu, the tutorial starts over (controls hidden, one dialogue box, no flag) and can still be finished.</summary>
 	[Fact]
 	public void TutorialRestartedFromThePauseMenuCanStillBeFinished()
 	{

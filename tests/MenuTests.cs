@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The menu jobs (issue 4, 1..9) through the player's scenes, pressing what a user would press.</summary>
+/// <summary>The menus through the player's scenes, pressing what a user would press.</summary>
 public class MenuTests
 {
 	/// <summary>The text drawn right after a label (the resource panel's values).</summary>

@@ -15,11 +15,10 @@ public class Serveur : IDisposable
 
 	public Serveur(string dossier, string options = "")
 	{
-		// SERVER_DLL, else the build under HELPER_OBJ, else the one in stubs/Server/bin found upward from the tests.
-		var h = Environment.GetEnvironmentVariable("HELPER_OBJ");
-		var dossiers = new List<string> { h == null ? null : Path.Combine(h, "Server", "bin") };
+		// The build in stubs/Server/bin, found upward from the tests.
+		var dossiers = new List<string>();
 		for (var d = new DirectoryInfo(AppContext.BaseDirectory); d != null; d = d.Parent) dossiers.Add(Path.Combine(d.FullName, "stubs", "Server", "bin"));
-		var dll = Environment.GetEnvironmentVariable("SERVER_DLL") ?? dossiers.Where(d => d != null && Directory.Exists(d))
+		var dll = dossiers.Where(Directory.Exists)
 			.SelectMany(d => Directory.GetFiles(d, "Server.dll", SearchOption.AllDirectories)).FirstOrDefault();
 		Assert.True(dll != null, "build stubs/Server first");
 		process = new Process { StartInfo = new ProcessStartInfo("dotnet", "\"" + dll + "\" 0 \"" + dossier + "\" " + options) { RedirectStandardOutput = true, UseShellExecute = false } };
